@@ -1,0 +1,27 @@
+/**
+*清晰度切换的上报类
+**/
+
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+public class BitRateChangeEventReporter
+{
+    public BitRateChangeEventReporter()
+    {
+
+    }
+
+    /// <summary>
+    /// The literal 8 is the numeric value of EventReporter.EventType.PLAYERCHANGEPLAYRATE, so
+    /// reordering that enum changes the meaning of this record.
+    /// </summary>
+    public static void changeBitRate(string videoType, int preBitRate, int currentBitRate)
+    {
+        // The line is "event+8+type+pre+current"; a '+' inside videoType cannot be told apart from
+        // a separator.
+        string myInfo = string.Format("{0}+{1}+{2}+{3}+{4}", EventReporter.EVENTLABEL, 8, videoType, preBitRate, currentBitRate);
+        CommuInterface.RecordLog(myInfo);
+    }
+}

@@ -1,0 +1,67 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Keeps the panel on a circle around the origin in front of the camera's yaw; tracking pauses
+/// while "more" is open.
+/// </summary>
+public class ControllerMove : MonoBehaviour
+{
+    Transform more;
+    bool updated;
+    Transform crossHair;
+    float xz;
+
+    // Use this for initialization
+    void Start()
+    {
+        // The starting z distance is used as the circle radius, e.g. z = 3 puts the panel 3 units
+        // from the vertical axis.
+        xz = transform.position.z;
+        more = transform.FindChild("Container_new").FindChild("more");
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (more.gameObject.activeInHierarchy)
+        {
+            updated = true;
+        }
+        else {
+            updated = false;
+        }
+    }
+
+    void LateUpdate()
+    {
+        if (updated)
+        {
+            return;
+        }
+
+        if (crossHair == null)
+        {
+            crossHair = GameObject.Find("VRCameraMain 1").transform.FindChild("GVR").FindChild("MainCamera");
+        }
+
+        if (crossHair != null)
+        {
+            float angle = crossHair.rotation.eulerAngles.y;
+            Vector3 pos = this.transform.position;
+            /* 计算场景内X、Z坐标 */
+            double x = (float)Math.Sin(Math.PI * angle / 180);
+            double z = (float)Math.Cos(Math.PI * angle / 180);
+            pos.x = (float)x * xz;
+            pos.z = (float)z * xz;
+            transform.position = pos;
+
+            // Copies the full camera rotation, including pitch and roll, so the panel faces the
+            // viewer.
+            Vector3 vector = crossHair.rotation.eulerAngles;
+            Quaternion rotation = this.transform.rotation;
+            rotation.eulerAngles = vector;
+            this.transform.rotation = rotation;
+        }
+    }
+}

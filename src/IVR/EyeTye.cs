@@ -1,0 +1,12 @@
+namespace IVR
+{
+    public enum EyeTye
+    {
+        /// <summary>
+        /// Left is 0 and the default. Right is 1.
+        /// </summary>
+        Left,
+
+        Right
+    }
+}

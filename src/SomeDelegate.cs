@@ -1,0 +1,4 @@
+/// <summary>
+/// 委托
+/// </summary>
+public delegate void SomeDelegate();
