@@ -34,14 +34,14 @@ public class ControlPanelListener : MonoBehaviour
         {
             container = transform.FindChild("Container");
             //自由看安装sdk后需要隐藏锁住的按钮
-            if (SystemConfig.CurrentVRDevice != VRDEVICEMODEL.NONE)
+            if (SystemConfig.CurrentVRDevice != SystemConfig.VRDevice.Cardboard)
             {
                 container.FindChild("Lock").gameObject.SetActive(false);
             }
         }
         container.gameObject.SetActive(true);
 
-        if ( SystemConfig.CurrentVRDevice != VRDEVICEMODEL.NONE )
+        if ( SystemConfig.CurrentVRDevice != SystemConfig.VRDevice.Cardboard )
         {
             // Runs in both scene types, so a child "Container" with "Lock" is expected even in
             // 360° scenes.

@@ -262,17 +262,17 @@ public class MediaInfoInit : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The rating is on a 10-point scale halved to 5 stars. Star idx is red above idx+1 and half
-	/// above idx+0.5, e.g. 7 gives 3.5: three red, one half, one empty.
+	/// The rating is on a 10-point scale halved to 5 stars. Star idx is red from idx+1 and half
+	/// from idx+0.5, e.g. 7 gives 3.5: three red, one half, one empty.
 	/// </summary>
 	private void initStars(float rate){
 		float countRate = rate / 2;
 		int idx = 0;
 		foreach (Image star in stars) {
 			string starName = string.Empty;
-			if (countRate > (idx + 1) * 1) {
+			if (countRate >= (idx + 1) * 1) {
 				starName = "star_red";
-			} else if (countRate > idx + 0.5f) {
+			} else if (countRate >= idx + 0.5f) {
 				starName = "star_half";
 			} else {
 				starName = "star_empty";

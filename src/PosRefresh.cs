@@ -36,7 +36,7 @@ public class PosRefresh : MonoBehaviour
         // The starting z distance becomes the radius of the circle the panel follows around the
         // viewer.
         xz = transform.position.z;
-        if (SystemConfig.CurrentVRDevice != SystemConfig.VRDevice.GVR)
+        if (SystemConfig.CurrentVRDevice != SystemConfig.VRDevice.Cardboard)
         {
             gameObject.SetActive(false);
         }

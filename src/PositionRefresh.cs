@@ -22,7 +22,7 @@ public class PositionRefresh : MonoBehaviour
 		// the z axis.
 		xz = transform.position.z;
 
-        if (SystemConfig.CurrentVRDevice != SystemConfig.VRDeviceType.SELF_QUEST)
+        if (SystemConfig.CurrentVRDevice != SystemConfig.VRDevice.SELF_QUEST)
         {
             gameObject.SetActive(false);
         }

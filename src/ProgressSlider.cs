@@ -94,7 +94,7 @@ public class ProgressSlider : SelectedUtil {
     {
         if (mainCamera == null)
         {
-            if (SystemConfig.CurrentVRDevice == SystemConfig.VRDevice.GVR)
+            if (SystemConfig.CurrentVRDevice == SystemConfig.VRDevice.Cardboard)
             {
                 mainCamera = GameObject.Find("VRCameraMain 1").transform.FindChild("GVR").FindChild("MainCamera");
             }

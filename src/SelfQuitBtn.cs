@@ -26,7 +26,7 @@ public class SelfQuitBtn : MonoBehaviour
 
     void OnGUI()
     {
-        if (SystemConfig.CurrentVRDevice == SystemConfig.VRDeviceType.SELF_QUEST)
+        if (SystemConfig.CurrentVRDevice == SystemConfig.VRDevice.SELF_QUEST)
         {
             // Drawn only on this device, and only in VR mode or on the Main scene.
             if (GvrViewer.Instance.VRModeEnabled || UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main")

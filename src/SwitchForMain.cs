@@ -18,7 +18,7 @@ public class SwitchForMain : MonoBehaviour {
 
     void Start () 
 	{
-        if (SystemConfig.CurrentVRDevice != SystemConfig.VRDeviceType.SELF_QUEST)
+        if (SystemConfig.CurrentVRDevice != SystemConfig.VRDevice.SELF_QUEST)
         {
             gameObject.SetActive(false);
         }
@@ -38,7 +38,7 @@ public class SwitchForMain : MonoBehaviour {
 	
 	void OnGUI()
     {
-        if (SystemConfig.CurrentVRDevice == SystemConfig.VRDeviceType.SELF_QUEST)
+        if (SystemConfig.CurrentVRDevice == SystemConfig.VRDevice.SELF_QUEST)
         {
             if (btnStyle == null)
             {

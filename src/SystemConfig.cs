@@ -5,7 +5,7 @@ public class SystemConfig {
 
     
 
-    public static string HTTPHost = "http://vr-media.example/";
+    public static string HTTPHost = System.Environment.GetEnvironmentVariable("VR_MEDIA_HOST") ?? "http://vr-media.example/";
     /// <summary>
     /// These URLs are built once, when the class initializes, so assigning HTTPHost later leaves
     /// them pointing at the old host.
@@ -59,13 +59,14 @@ public class SystemConfig {
     public static int MenuPosDiff = 440; //显示在指定位置
 
     public enum VRDevice {
-        CardBoard,
+        Cardboard,
         GearVr,
         IdeaLens,
         XiaoMi,
         Deepoon,
+        SELF_QUEST,
     }
-    public static SystemConfig.VRDevice CurrentVRDevice = SystemConfig.VRDevice.CardBoard;
+    public static SystemConfig.VRDevice CurrentVRDevice = SystemConfig.VRDevice.Cardboard;
     //是否显示加载提示
     public static bool DrawHelp = false;
 

@@ -39,7 +39,7 @@ public class VRModeSwitch : MonoBehaviour {
 
 	void OnGUI()
     {
-        if ((SystemConfig.VRDevice.GVR == SystemConfig.CurrentVRDevice) && GvrViewer.Instance.VRModeEnabled)
+        if ((SystemConfig.VRDevice.Cardboard == SystemConfig.CurrentVRDevice) && GvrViewer.Instance.VRModeEnabled)
         {
             if (btnStyle == null)
             {

@@ -13,8 +13,8 @@ public class VRModeUtil {
 	/// 切换到单人模式via google sdk.
 	/// </summary>
 	public static void enterSingleMode(){
-		// All helpers here act only on Gear VR. On other devices they do nothing.
-		if (SystemConfig.CurrentVRDevice == VRDeviceType.TYPE_Gear_VR) {
+		// All helpers here act only on Cardboard. On other devices they do nothing.
+		if (SystemConfig.CurrentVRDevice == SystemConfig.VRDevice.Cardboard) {
 			GvrViewer.Instance.VRModeEnabled = false;
 		}
 	}
@@ -24,7 +24,7 @@ public class VRModeUtil {
     /// </summary>
     public static void enterVRMode()
     {
-        if (SystemConfig.CurrentVRDevice == VRDeviceType.TYPE_Gear_VR)
+        if (SystemConfig.CurrentVRDevice == SystemConfig.VRDevice.Cardboard)
         {
             GvrViewer.Instance.VRModeEnabled = true;
         }
@@ -36,7 +36,7 @@ public class VRModeUtil {
     /// <param name="enabled">If set to <c>true</c> enabled.</param>
     public static void changeGazeInputModuleStatus(bool enabled)
 	{
-		if (SystemConfig.CurrentVRDevice == VRDeviceType.TYPE_Gear_VR) {
+		if (SystemConfig.CurrentVRDevice == SystemConfig.VRDevice.Cardboard) {
             #region VR头控与手控设备切换
             // GameObject.Find returns null when "VRCameraMain 1" is missing, so this line throws.
             // The object and its child names must stay as written.
@@ -55,7 +55,7 @@ public class VRModeUtil {
 	/// <param name="display">If set to <c>true</c> display.</param>
 	public static void changeCrossHairStatus(bool display)
 	{
-		if (SystemConfig.CurrentVRDevice == VRDeviceType.TYPE_Gear_VR) {
+		if (SystemConfig.CurrentVRDevice == SystemConfig.VRDevice.Cardboard) {
             #region VR头控设备显示/隐藏头控表示十字
             // Uses the same hard-coded hierarchy as the gaze switch, and throws if any level is
             // missing.
@@ -71,7 +71,7 @@ public class VRModeUtil {
 	/// <param name="display">If set to <c>true</c> display.</param>
 	public static void changeBufferingInfoStatus(bool display)
 	{
-		if (SystemConfig.CurrentVRDevice == VRDeviceType.TYPE_Gear_VR) {
+		if (SystemConfig.CurrentVRDevice == SystemConfig.VRDevice.Cardboard) {
             #region VR头控设备显示/隐藏缓冲信息显示
             Transform VRMain = GameObject.Find ("VRCameraMain 1").transform;
 			GameObject go = VRMain.FindChild("GVR").FindChild ("MainCamera").FindChild ("Info").gameObject;

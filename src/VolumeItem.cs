@@ -73,7 +73,7 @@ public class VolumeItem : SelectedUtil {
         // throws here.
         if (mainCamera == null)
         {
-            if (SystemConfig.VRDevice.GVR == SystemConfig.CurrentVRDevice)
+            if (SystemConfig.VRDevice.Cardboard == SystemConfig.CurrentVRDevice)
             {
                 mainCamera = GameObject.Find("VRCameraMain 1").transform.FindChild("GVR").FindChild("MainCamera");
             }

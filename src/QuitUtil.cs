@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class QuitUtil
+{
+    public static void QuitApp()
+    {
+        Application.Quit();
+    }
+}
