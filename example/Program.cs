@@ -86,8 +86,12 @@ public static class Program
                 Gaze(arg);
                 break;
             case "wait":
-                float seconds = float.Parse(arg, CultureInfo.InvariantCulture);
-                Frames((int)Math.Round(seconds / Step));
+                // In step with a real clock: some scripts time themselves with a Stopwatch.
+                for (int i = (int)Math.Round(float.Parse(arg, CultureInfo.InvariantCulture) / Step); i > 0; i--)
+                {
+                    Engine.Frame(Step);
+                    System.Threading.Thread.Sleep(100);
+                }
                 Console.WriteLine("waited " + arg + " s");
                 break;
             case "show":
