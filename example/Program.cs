@@ -117,8 +117,17 @@ public static class Program
             case "scene":
                 Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
                 break;
+            case "pause":
+                // The app going to the background and back (OnApplicationPause).
+                Engine.Pause(arg == "on" ? true : arg == "off" ? false : throw new ArgumentException("pause on|off"));
+                Console.WriteLine(arg == "on" ? "app paused" : "app resumed");
+                break;
+            case "key":
+                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+                Console.WriteLine("key " + arg + " pressed");
+                break;
             default:
-                throw new ArgumentException("unknown command " + w[0] + " (look, away, gaze, wait, show, net, hit, click, scene, quit)");
+                throw new ArgumentException("unknown command " + w[0] + " (look, away, gaze, wait, show, net, hit, click, scene, pause, key, quit)");
         }
     }
 

@@ -91,7 +91,7 @@ public static class Show
         Text text = go.GetComponent<Text>();
         if (text != null) sb.Append(" \"").Append(text.text).Append('"');
         UILabel label = go.GetComponent<UILabel>();
-        if (label != null) sb.Append(" \"").Append(label.text).Append('"');
+        if (label != null) sb.Append(" \"").Append(label.text).Append('"').Append(Colour(label.color));
         Image image = go.GetComponent<Image>();
         if (image != null)
         {
@@ -107,6 +107,17 @@ public static class Show
         if (player != null)
             sb.Append(" player ").Append(player.GetCurrentState()).Append(' ').Append(player.CurrentUrl)
               .Append(string.Format(CultureInfo.InvariantCulture, " {0:0.0}s/{1:0.0}s", player.GetSeekPosition() / 1000.0, player.GetDuration() / 1000.0));
+        Spin(go, sb);
+    }
+
+    // A rotation tween on the object (DOTween's stand-in animates nothing: its record is what turns).
+    static void Spin(GameObject go, StringBuilder sb)
+    {
+        FieldInfo f = typeof(DG.Tweening.Tween).GetField("live", BindingFlags.NonPublic | BindingFlags.Static);
+        foreach (DG.Tweening.Tween t in (List<DG.Tweening.Tween>)f.GetValue(null))
+            if (t.Target == (object)go.transform && t.IsPlaying && t.EndValue is Vector3 v)
+                sb.Append(string.Format(CultureInfo.InvariantCulture, " turning {0}° in {1} s", v.z, t.Duration))
+                  .Append(t.Loops < 0 ? ", endless" : "");
     }
 
     // A picture loaded from a URL or file is named by it: its file name is enough.
