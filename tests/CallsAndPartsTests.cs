@@ -1,0 +1,243 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using System.Threading;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Calls other scripts make (event records, UriUtil, SecondFormat, GlobalSceneInfo, MovieStat,
+// MessageUtil, AlertTipsScript) in this process, and the scene parts of Main through the host.
+public class CallsAndPartsTests
+{
+    static string UseTempData()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "vr-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        Application.persistentDataPath = dir;
+        return dir;
+    }
+
+    static string[] JavaLines(string dir)
+    {
+        string path = Path.Combine(dir, "java.log");
+        return File.Exists(path) ? File.ReadAllLines(path) : new string[0];
+    }
+
+    // What the host printed for each command, by the command line.
+    static string After(string output, string command, int nth = 1)
+    {
+        string[] steps = output.Split("\n> ");
+        return steps.Where(s => s.StartsWith(command + "\n")).ElementAt(nth - 1);
+    }
+
+    [Fact]
+    public void EventRecordsReachJavaLogAsBuilt()
+    {
+        string dir = UseTempData();
+        GlobalMediaInfo g = GlobalMediaInfo.getInstance();
+        string tab = g.CurrentTabId;
+        g.CurrentTabId = "EV_TAB";
+        g.GetTabInfo("EV_TAB").displayIndex = 2;
+        try
+        {
+            EventReporter.reportOnEvent(EventReporter.GuideEvent.ENTER);
+            EventReporter.reportOnResetEvent();
+            EventReporter.reportImmPlay("EV1");
+            EventReporter.reportOnAssistEventWithParam(EventReporter.AssistEvent.CHANGEVIDEOTYPE, "2D+3D");
+            TabEventReporter.changeTab("A", "B");
+            BitRateChangeEventReporter.changeBitRate("2D", 1300, 2500);
+            LockEventReporter.startLock(1);
+            LockEventReporter.unLock();
+            // The page records carry the tab and page of the last openPage.
+            MediaPageEventReporter.openPage("EV_TAB", 3);
+            MediaPageEventReporter.changePlayRate(1300, 2500);
+            MediaPageEventReporter.playMedia(2500);
+            MediaPageEventReporter.closePage();
+            MediaPageEventReporter.openPage("EV_TAB2", 1);
+            MediaPageEventReporter.closePage();
+        }
+        finally
+        {
+            g.CurrentTabId = tab;
+        }
+        string[] lines = JavaLines(dir);
+        Assert.Equal(new[] { "event+9+8", "event+14", "event+10+EV_TAB+2+EV1", "event+13+1+2D+3D", "event+1+A+B", "event+8+2D+1300+2500", "event+2+1" },
+            lines.Take(7).ToArray());
+        Assert.Matches("^event\\+3\\+1\\+\\d+$", lines[7]);
+        Assert.Equal(new[] { "event+4+EV_TAB+3", "event+5+EV_TAB+3+1300+2500", "event+6+EV_TAB+3+2500", "event+7+EV_TAB+3+True", "event+4+EV_TAB2+1", "event+7+EV_TAB2+1+False" },
+            lines.Skip(8).ToArray());
+    }
+
+    [Fact]
+    public void UriParamsReadAndRewritten()
+    {
+        Assert.Equal("2", UriUtil.getValueByParam("a?x=1&y=2", "y"));
+        Assert.Equal("", UriUtil.getValueByParam("a?x=1&y=2", "z"));
+        Assert.Equal("p?x=1&y=5&w=3", UriUtil.replaceValueByParam("p?x=1&y=2&w=3", "y", "5"));
+        Assert.Equal("p?x=1", UriUtil.replaceValueByParam("p?x=1", "z", "5"));
+    }
+
+    [Fact]
+    public void TimeFormatAndSavedSceneId()
+    {
+        Assert.Equal("01:02:03", SecondFormat.format(3723999));
+        Assert.Equal("00:00:59", SecondFormat.format(59999));
+
+        UseTempData();
+        GlobalSceneInfo first = new GlobalSceneInfo();
+        first.LoadRecordsInfo();
+        Assert.Equal(1, first.getSceneID());
+        first.setSceneID(3);
+        GlobalSceneInfo next = new GlobalSceneInfo();
+        next.LoadRecordsInfo();
+        Assert.Equal(3, next.getSceneID());
+
+        // An unreadable record leaves the default.
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "Scene_RECORD.TXT"), "x");
+        GlobalSceneInfo broken = new GlobalSceneInfo();
+        broken.LoadRecordsInfo();
+        Assert.Equal(1, broken.getSceneID());
+    }
+
+    [Fact]
+    public void MovieStatPlayCountedByServer()
+    {
+        // A server of its own, so the counts are the data's: QJ06 has 95 plays, QJ12 110.
+        using (MediaServer.Server server = MediaServer.Server.Start(0, 0))
+        using (HttpClient http = new HttpClient())
+        {
+            string hot = server.ContentUrl + "VRServer/API/V1/CategoryItem?categoryCode=VR_QJ&sortKey=hot";
+            Func<bool> qj06First = () =>
+            {
+                string list = http.GetStringAsync(hot).Result;
+                return list.IndexOf("\"QJ06\"") < list.IndexOf("\"QJ12\"");
+            };
+            string url = SystemConfig.PlayReportURL;
+            SystemConfig.PlayReportURL = url.Replace(SystemConfig.HTTPHost, server.ContentUrl);
+            GameObject mgr = new GameObject("UIMgr");
+            mgr.AddComponent<MovieStat>();
+            try
+            {
+                Assert.False(qj06First());
+                for (int i = 0; i < 16; i++)
+                    MovieStat.ReportPlayByCode("QJ06");
+                Engine.Frame(0.1f);
+                Assert.True(qj06First());
+            }
+            finally
+            {
+                SystemConfig.PlayReportURL = url;
+                UnityEngine.Object.Destroy(mgr);
+            }
+        }
+    }
+
+    [Fact]
+    public void MessageAndNguiTipShowThenHide()
+    {
+        // The player's message (LockAngle: shown and hidden after its time).
+        GameObject message = new GameObject("Message");
+        message.AddComponent<TextMeshProUGUI>();
+        MessageUtil util = message.AddComponent<MessageUtil>();
+        message.SetActive(false);
+        // AlertTipsScript finds its object by name and writes the NGUI label under it.
+        GameObject tips = new GameObject("TipsManager");
+        tips.AddComponent<AlertTipsScript>();
+        GameObject label = new GameObject("Label");
+        label.transform.parent = tips.transform;
+        label.AddComponent<UILabel>();
+        try
+        {
+            Engine.Frame(0.1f);
+            util.MessageShowAndHide("已解除锁定模式", 2f);
+            Assert.True(message.activeSelf);
+            Assert.Equal("已解除锁定模式", message.GetComponent<TextMeshProUGUI>().text);
+            Engine.Frame(1f);
+            Assert.True(message.activeSelf);
+            Engine.Frame(1.1f);
+            Assert.False(message.activeSelf);
+
+            AlertTipsScript.displayTips("TipsManager", "first", 0.2f);
+            Assert.Equal("first", label.GetComponent<UILabel>().text);
+            Thread.Sleep(300);
+            Engine.Frame(0.1f);
+            Assert.Equal(0f, tips.transform.localScale.x);
+            AlertTipsScript.displayTips("TipsManager", "second", 5f);
+            Engine.Frame(0.1f);
+            Assert.Equal(1f, tips.transform.localScale.x);
+            Assert.Equal("second", label.GetComponent<UILabel>().text);
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(message);
+            UnityEngine.Object.Destroy(tips);
+        }
+    }
+
+    [Fact]
+    public void AlertTipsUnderMainCanvasForTheirTime()
+    {
+        string tab = "MainCanvas/Main/TabPanel/Tab(Clone)#6"; // 预告: no items
+        string output = new AppRun().Run("Main",
+            "net none", "gaze " + tab, "show MainCanvas/AlertTips",
+            "net wifi", "gaze " + tab, "show MainCanvas/AlertTips",
+            "wait 3", "show MainCanvas/AlertTips", "wait 2.5", "show MainCanvas/AlertTips");
+
+        Assert.Contains("Text \"网络连接已断开，请检查网络设置\"", After(output, "show MainCanvas/AlertTips", 1));
+        Assert.Contains("Text \"抱歉，暂时没有内容哦！请去其他频道观看节目！\"", After(output, "show MainCanvas/AlertTips", 2));
+        Assert.DoesNotContain("hidden", After(output, "show MainCanvas/AlertTips", 3));
+        Assert.Contains("MainCanvas/AlertTips (hidden)", After(output, "show MainCanvas/AlertTips", 4));
+    }
+
+    [Fact]
+    public void MainPartsReadoutAnalyticsSettingsSpinnerSliderPointer()
+    {
+        string fps = "MainCanvas/FPSCounter", bar = "MainCanvas/sliderVideoSeekBar", pointer = "MainCanvas/CardboardPointer";
+        AppRun run = new AppRun();
+        string output = run.Run("Main",
+            "key F", "wait 0.6", "show " + fps, "key F", "wait 0.6", "show " + fps,
+            "show MainCanvas/LoadingIcon",
+            "hit " + bar + " 100", "look " + bar, "show " + bar, "away " + bar, "show " + bar,
+            "look " + pointer, "away " + pointer,
+            "click 50 1000", "pause on", "pause off");
+
+        // 10 frames a second: red.
+        Assert.Matches("FPSText \"10[.,]00 FPS\" #FF0000", After(output, "show " + fps, 1));
+        Assert.Contains("FPSText \"\"", After(output, "show " + fps, 2));
+        Assert.Contains("LoadingIcon turning -360° in 1.5 s, endless", output);
+        Assert.Contains("SeekValue \"0.75\"", After(output, "show " + bar, 1));
+        Assert.DoesNotContain("SeekValue", After(output, "show " + bar, 2));
+        Assert.Matches("111\\r?\\n(.*\\n)*.*222", run.Log);
+        string[] java = run.JavaLog().Split('\n').Where(l => l == "onResume" || l == "onPause" || l == "startSettingActivity").ToArray();
+        Assert.Equal(new[] { "onResume", "startSettingActivity", "onPause", "onResume" }, java);
+        Assert.DoesNotContain("error", output);
+    }
+
+    [Fact]
+    public void UmengReportKeptAcrossSceneLoads()
+    {
+        string dir = UseTempData();
+        GameObject umeng = new GameObject("UmengReport");
+        umeng.AddComponent<UmengReport>();
+        GameObject other = new GameObject("Other");
+        SceneManager.RegisterBuilder(name => { });
+        try
+        {
+            SceneManager.LoadScene("2DMoviePlay");
+            Engine.Frame(0.1f);
+            Assert.False(other);
+            Assert.True(umeng);
+            Engine.Pause(true);
+            Assert.Equal(new[] { "onResume", "onPause" }, JavaLines(dir));
+        }
+        finally
+        {
+            SceneManager.RegisterBuilder(null);
+            UnityEngine.Object.Destroy(umeng);
+        }
+    }
+}
