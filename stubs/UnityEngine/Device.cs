@@ -222,8 +222,8 @@ namespace UnityEngine
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
     }
 
-    // Done when constructed: a GET, a urlencoded form POST, or a read of a file:// URL or plain path.
-    // `yield return www` resumes at the next frame.
+    // Done when constructed: a GET, a urlencoded form POST (failing while the network is off), or a
+    // read of a file:// URL or plain path. `yield return www` resumes at the next frame.
     public class WWW : IDisposable
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -238,6 +238,7 @@ namespace UnityEngine
             {
                 if (url.StartsWith("file://")) ReadFile(Uri.UnescapeDataString(url.Substring("file://".Length)));
                 else if (!url.Contains("://")) ReadFile(url);
+                else if (Application.internetReachability == NetworkReachability.NotReachable) error = "Cannot resolve destination host";
                 else
                 {
                     HttpResponseMessage resp = form == null
