@@ -63,9 +63,12 @@ public static class Show
     {
         StringBuilder sb = new StringBuilder(new string(' ', 2 * depth)).Append(label);
         if (!go.activeInHierarchy) sb.Append(" (hidden)");
+        // Some scripts hide an object by scaling it to zero.
+        bool flat = go.transform.localScale.x == 0;
+        if (flat) sb.Append(" (scaled to 0)");
         Describe(go, sb);
         Console.WriteLine(sb.ToString());
-        if (!go.activeInHierarchy) return;
+        if (!go.activeInHierarchy || flat) return;
         foreach (KeyValuePair<string, GameObject> e in Labels(Children(go)))
             if (e.Value.activeSelf) Print(e.Value, e.Key, depth + 1);
     }
