@@ -59,7 +59,7 @@ public class MediaPageTests
         Assert.DoesNotContain("BitRate#3", qj);
         Assert.Contains("  Recommend (scaled to 0)", qj);
         string url = AppRun.Server.ContentUrl;
-        Assert.Equal("event+16+0+DSJ01+1\nevent+4+VR_TJ+1\npreLoad " + url + "video/DSJ01_1300.mp4 false 1300\n"
+        Assert.Equal("onResume\nevent+16+0+DSJ01+1\nevent+4+VR_TJ+1\npreLoad " + url + "video/DSJ01_1300.mp4 false 1300\n"
             + "event+16+0+QJ05+0\nevent+4+VR_TJ+1\npreLoad " + url + "video/QJ05_1300.mp4 false 1300\n", run.JavaLog());
     }
 
@@ -236,7 +236,7 @@ public class MediaPageTests
 
         Assert.Contains("Text \"网络连接已断开，请检查网络设置\"", After(output, "show MainCanvas/AlertTips"));
         Assert.Contains("scene 360MoviePlay", After(output, "scene"));
-        Assert.Equal("event+10+VR_TJ+1+ZB01\n", run.JavaLog());
+        Assert.Equal("onResume\nevent+10+VR_TJ+1+ZB01\n", run.JavaLog());
     }
 
     [Fact]
@@ -267,7 +267,7 @@ public class MediaPageTests
         Assert.Contains("\n  TabPanel", back);
         Assert.Contains("\n  TJPage", back);
         Assert.DoesNotContain("BackMain", back);
-        Assert.Matches("^event\\+18\\+VR_TJ.*\\+%E6%B5%B7%E5%B2%9B%E6%BD%9C%E6%B0%B4%E4%B8%93%E9%A2%98\n", run.JavaLog());
+        Assert.Matches("^onResume\nevent\\+18\\+VR_TJ.*\\+%E6%B5%B7%E5%B2%9B%E6%BD%9C%E6%B0%B4%E4%B8%93%E9%A2%98\n", run.JavaLog());
     }
 
     [Fact]
@@ -283,6 +283,6 @@ public class MediaPageTests
         string end = After(output, "show MainCanvas", 2);
         Assert.Contains("\n  Main\n", end);
         Assert.DoesNotContain("QuitAppConfirm", end);
-        Assert.Equal("openAD " + AppRun.Server.ContentUrl + "ad/AD01.html\n", run.JavaLog());
+        Assert.Equal("onResume\nopenAD " + AppRun.Server.ContentUrl + "ad/AD01.html\n", run.JavaLog());
     }
 }
