@@ -45,8 +45,8 @@ public class MediaPlayerCtrl : MonoBehaviour
             state = MEDIAPLAYER_STATE.PLAYING;
             return;
         }
-        // A stream waits while the network is down.
-        bool stalled = networkStatus == 0 && CurrentUrl != null && CurrentUrl.StartsWith("http");
+        // A stream waits while the network is down, or on mobile data until carrier playback is allowed.
+        bool stalled = (networkStatus == 0 || networkStatus == 1 && !carrierAllowed) && CurrentUrl != null && CurrentUrl.StartsWith("http");
         if (state == MEDIAPLAYER_STATE.PLAYING && stalled) state = MEDIAPLAYER_STATE.BUFFERING;
         else if (state == MEDIAPLAYER_STATE.BUFFERING && !stalled) state = MEDIAPLAYER_STATE.PLAYING;
         if (state != MEDIAPLAYER_STATE.PLAYING) return;
