@@ -11,11 +11,12 @@ public class MovieLoad : MediaPlayUtil {
 
     private int playPosition;
     private bool first = true;
+    private bool handed = false;
 
 
     // Use this for initialization
     void Awake() {
-        prepareDetailInfo(CurrentMovie.getInstance().CurrentMv.code, GlobalPlayRecord.getEpisodeIndex(CurrentMovie.getInstance().CurrentMv), CurrentMovie.getInstance().isEpisode());
+        prepareDetailInfo(CurrentMovie.getInstance().CurrentMv.code, CurrentMovie.getInstance().EpisodeIndex, CurrentMovie.getInstance().isEpisode());
     }
 
     // Use this for initialization
@@ -47,6 +48,15 @@ public class MovieLoad : MediaPlayUtil {
     }
 
     void Update() {
+        // The player gets the movie once the play info of its quality (the episode's for an episodic
+        // movie) is in; a local movie has none. It starts at the position read in Start.
+        if (!handed && (CurrentMovie.getInstance().IsLocalMv() || playInfoLoaded())) {
+            handed = true;
+            VideoManagerGeter.Get().ReLoadMovie(CurrentMovie.getInstance().getPlayURL(), CurrentMovie.getInstance().getPlayRate(), true);
+            if (playPosition > 0) VideoManagerGeter.Get().SeekTo(playPosition);
+            titleLabel.text = CurrentMovie.getInstance().GetCurrentMvName();
+        }
+
         // Runs once: the first time the player leaves NOT_READY, hiding is armed.
         if (first == true && VideoManagerGeter.Get().GetCurrentState().ToString() != "NOT_READY") {
             first = false;
@@ -61,6 +71,12 @@ public class MovieLoad : MediaPlayUtil {
                 canHide = false;
             }
         }
+    }
+
+    private bool playInfoLoaded() {
+        string code = CurrentMovie.getInstance().CurrentMv.code;
+        return GlobalMediaInfo.getInstance().MovieDetailInfo.ContainsKey(code) && (!CurrentMovie.getInstance().isEpisode()
+            || GlobalMediaInfo.getInstance().ifContainSubmovieDetailInfo(code, CurrentMovie.getInstance().EpisodeIndex));
     }
 
     //update movie
