@@ -1,0 +1,223 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// The player scenes (issue 9): playback and its controls, started with a movie's code.
+public class PlayerTests
+{
+    const string C = "UICanvas/Controller/Container/", C360 = "UICanvas/Controller/Container_new/detailMenus/";
+    const string Show = "call UICanvas/Controller Show";
+
+    // What the host printed for each command: [0] the start, [i] the i-th command.
+    static string[] Steps(string output)
+    {
+        Assert.DoesNotContain("error", output);
+        return Regex.Split(output, "\n> ");
+    }
+
+    static double Seconds(string step)
+    {
+        return double.Parse(Regex.Match(step, "mp4 ([\\d.]+)s").Groups[1].Value, CultureInfo.InvariantCulture);
+    }
+
+    static int Lit(string step)
+    {
+        return Regex.Matches(step, "volume_blue").Count;
+    }
+
+    [Fact]
+    public void StartResumesEpisodeAtSavedQualityThenHidesNoticeAndPanel()
+    {
+        AppRun run = new AppRun();
+        File.WriteAllText(Path.Combine(run.DataDir, "PLAY_RECORD.TXT"), "[{\"code\":\"DSJ01\",\"position\":\"65000\",\"episode\":11}]");
+        File.WriteAllText(Path.Combine(run.DataDir, "PLAY_RATE.TXT"), "2500");
+        string[] s = Steps(run.Run("2DMoviePlay DSJ01", "show UICanvas", "show VideoManager", "wait 0.5", "show UICanvas", "wait 3", "show UICanvas"));
+
+        Assert.Contains("Title \"山河故梦 第12集\"", s[1]);
+        Assert.Contains("Message \"已观看至: 00:01:00，正在为您跳转\"", s[1]);
+        Assert.Contains("Container", s[1]);
+        Assert.Matches("player PLAYING http://\\S+/video/DSJ01/12_2500.mp4 6[0-2]\\.\\ds", s[2]);
+        Assert.DoesNotContain("Message", s[4]);
+        Assert.Contains("Title", s[4]);
+        Assert.DoesNotContain("Title", s[6]);
+        Assert.DoesNotContain("Container", s[6]);
+    }
+
+    [Fact]
+    public void BrokenNetworkBufferingAndMobileDataWaitForTheUser()
+    {
+        string[] s = Steps(new AppRun().Run("2DMoviePlay QJ06", "net none", "wait 2.4", "show UICanvas/InfoPanel",
+            "gaze " + C + "Pause", "net wifi", "wait 0.6", "show UICanvas/InfoPanel", "wait 1.2", "net carrier", "wait 1.2",
+            "show UICanvas/InfoPanel", "show VideoManager", "gaze UICanvas/InfoPanel/BrokenNetwork/Continue", "wait 1.2",
+            "show UICanvas/InfoPanel", "show VideoManager"));
+
+        Assert.Contains("BrokenNetwork", s[3]);
+        Assert.Contains("nothing to select", s[4]);
+        Assert.Contains("Text \"正在缓冲，请稍等...(0B/S)\"", s[7]);
+        Assert.DoesNotContain("BrokenNetwork", s[7]);
+        Assert.Contains("BrokenNetwork", s[11]);
+        Assert.Contains("player PAUSED", s[12]);
+        Assert.Contains("selected after", s[13]);
+        Assert.DoesNotContain("BrokenNetwork", s[15]);
+        Assert.Contains("player PLAYING", s[16]);
+    }
+
+    [Fact]
+    public void PauseTogglesPlayerAndSprite()
+    {
+        string[] s = Steps(new AppRun().Run("2DMoviePlay QJ06", "gaze " + C + "Pause", "show " + C + "Pause", "show VideoManager",
+            "gaze " + C + "Pause", "show " + C + "Pause", "show VideoManager"));
+
+        Assert.Contains("[Texture/NewPlay/play/play_normal]", s[2]);
+        Assert.Contains("player PAUSED", s[3]);
+        Assert.Contains("[Texture/NewPlay/play/stop_normal]", s[5]);
+        Assert.Contains("player PLAYING", s[6]);
+    }
+
+    [Fact]
+    public void MenuOpensExactlyOnePanel()
+    {
+        string[] s = Steps(new AppRun().Run("2DMoviePlay QJ06", Show, "gaze " + C + "Menu/Tab#2", "show " + C, "gaze " + C + "Menu/Tab#1", "show " + C));
+
+        Assert.DoesNotContain("Tab#3", s[3]);
+        Assert.Contains("QxdPanel", s[3]);
+        Assert.DoesNotContain("VolumePanel", s[3]);
+        Assert.Contains("VolumePanel", s[5]);
+        Assert.DoesNotContain("QxdPanel", s[5]);
+    }
+
+    [Fact]
+    public void VolumeStepsWithinBoundsFollowsTheBarAndMutes()
+    {
+        string v = C + "VolumePanel/";
+        string[] s = Steps(new AppRun().Run("2DMoviePlay QJ06", Show, "wait 0.6", "show " + v + "VolumeItemPanel",
+            "look " + v + "Up", "wait 0.8", "away " + v + "Up", "show " + v + "VolumeItemPanel",
+            "look " + v + "Up", "wait 5", "away " + v + "Up", "gaze " + v + "Up", "show " + v + "VolumeItemPanel",
+            "hit " + v + "VolumeContainer 100", "look " + v + "VolumeContainer", "wait 1.5", "away " + v + "VolumeContainer", "show " + v,
+            "gaze " + v + "Silence", "show " + v, "gaze " + v + "Silence", "show " + v));
+
+        Assert.Equal(5, Lit(s[3]));
+        Assert.Equal(6, Lit(s[7]));
+        Assert.Contains("nothing to select", s[11]);
+        Assert.Equal(10, Lit(s[12]));
+        Assert.Equal(8, Lit(s[17]));
+        Assert.Equal(0, Lit(s[19]));
+        Assert.Contains("Silence [Texture/NewPlay/volume/volume_normal]", s[19]);
+        Assert.Equal(8, Lit(s[21]));
+    }
+
+    [Fact]
+    public void QualityReloadsAtItsRateKeepingPositionAndOneQualityDoesNotReact()
+    {
+        AppRun run = new AppRun();
+        string[] s = Steps(run.Run("360MoviePlay QJ03", Show, "gaze " + C360 + "Menu/Tab#2", "show " + C360 + "QxdPanel",
+            "gaze " + C360 + "QxdPanel/Item#1", "show VideoManager", "gaze " + C360 + "QxdPanel/Item#3", "show VideoManager", "show " + C360 + "QxdPanel"));
+
+        Assert.Matches("Item#1 \\[Texture/NewMedia/bg_chosen\\]\\s+TextMeshPro Text \"标清\"", s[3]);
+        Assert.Contains("TextMeshPro Text \"超清\" #FFFFFF99", s[3]);
+        Assert.Contains("nothing to select", s[4]);
+        double before = Seconds(s[5]);
+        Assert.Matches("QJ03_4000.mp4 ([\\d.]+)s", s[7]);
+        Assert.True(Seconds(s[7]) > before);
+        Assert.Matches("Item#3 \\[Texture/NewMedia/bg_chosen\\]", s[8]);
+        Assert.Equal("4000", File.ReadAllText(Path.Combine(run.DataDir, "PLAY_RATE.TXT")));
+        Assert.Contains("event+8+180+1300+4000", run.JavaLog());
+
+        s = Steps(new AppRun().Run("3DMoviePlay QJ14", Show, "gaze " + C + "Menu/Tab#2", "show " + C + "QxdPanel", "gaze " + C + "QxdPanel/Item#1"));
+        Assert.Contains("\"标清\"", s[3]);
+        Assert.DoesNotContain("Item#2", s[3]);
+        Assert.Contains("nothing to select", s[4]);
+    }
+
+    [Fact]
+    public void EpisodesPageAroundTheCurrentOneAndPlayTheChosen()
+    {
+        AppRun run = new AppRun();
+        File.WriteAllText(Path.Combine(run.DataDir, "PLAY_RECORD.TXT"), "[{\"code\":\"DSJ01\",\"position\":\"65000\",\"episode\":11}]");
+        string e = C + "EpisodePanel/";
+        string[] s = Steps(run.Run("2DMoviePlay DSJ01", Show, "gaze " + C + "Menu/Tab#3", "show " + e + "TVPanel", "gaze " + e + "Next",
+            "gaze " + e + "TVPanel/Item#2", "gaze " + e + "Pre", "gaze " + e + "Pre", "gaze " + e + "TVPanel/Item#3",
+            "show VideoManager", "show UICanvas/Title", "show " + e + "TVPanel"));
+
+        Assert.Contains("Item#1 [Texture/NewPlay/episode/drama_unchosen]", s[3]);
+        Assert.Matches("Item#2 \\[Texture/NewPlay/episode/drama_chosen\\]\\s+TextMeshPro Text \"第12集\"\r?\n", s[3]);
+        Assert.DoesNotContain("Item#5", s[3]);
+        Assert.Contains("nothing to select", s[4]);
+        Assert.Contains("nothing to select", s[5]);
+        Assert.Contains("selected after", s[6]);
+        Assert.Contains("nothing to select", s[7]);
+        Assert.Matches("player PLAYING http://\\S+/video/DSJ01/3_1300.mp4 0\\.", s[9]);
+        Assert.Contains("Title \"山河故梦 第3集\"", s[10]);
+        Assert.Matches("Item#3 \\[Texture/NewPlay/episode/drama_chosen\\]\\s+TextMeshPro Text \"第3集\"\r?\n", s[11]);
+        Assert.Contains("Item#10", s[11]);
+    }
+
+    [Fact]
+    public void LocalMovieChangesTypeAndIsNotRecordedOnExit()
+    {
+        AppRun run = new AppRun();
+        string videos = Path.Combine(run.DataDir, "videos");
+        Directory.CreateDirectory(videos);
+        File.WriteAllText(Path.Combine(videos, "trip.mp4"), "");
+        run.Env["VR_LOCAL_VIDEOS"] = videos;
+        string[] s = Steps(run.Run("2DMoviePlay trip.mp4", Show, "show " + C + "Menu", "gaze " + C + "Menu/Tab#2", "show " + C + "VideoTypePanel",
+            "gaze " + C + "VideoTypePanel/Item#1", "gaze " + C + "VideoTypePanel/Item#5", "show VideoManager", "gaze " + C360 + "Exit"));
+
+        Assert.Contains("\"视频类型\"", s[2]);
+        Assert.Matches("Item#1 \\[Texture/NewPlay/qxd/bg_chosen\\]\\s+TextMeshPro Text \"2D\"", s[4]);
+        Assert.Contains("Item#6\n    TextMeshPro Text \"3603D\"", s[4].Replace("\r", ""));
+        Assert.Contains("nothing to select", s[5]);
+        Assert.Contains("scene 360MoviePlay", s[6]);
+        Assert.Contains("player PLAYING file://" + videos + "/trip.mp4", s[7]);
+        Assert.Contains("scene Main", s[8]);
+        Assert.Contains("event+13+1+2D+360", run.JavaLog());
+        Assert.Contains("\"type\":\"360\"", File.ReadAllText(Path.Combine(run.DataDir, "TAB_VR_BDBF.json")));
+        Assert.Contains("{\"code\":\"trip.mp4\",\"position\":\"-1\"", File.ReadAllText(Path.Combine(run.DataDir, "PLAY_RECORD.TXT")));
+    }
+
+    [Fact]
+    public void SeekGoesWhereTheGazeIsUnlessTheNetworkIsDown()
+    {
+        string p = C + "ProSliderContainer";
+        string[] s = Steps(new AppRun().Run("2DMoviePlay QJ06", Show, "hit " + p + " 100", "look " + p, "show " + p, "wait 1.8", "away " + p,
+            "show VideoManager", "net none", "wait 2.4", "gaze " + p));
+
+        Assert.Contains("SeekTime \"00:07:30\"", s[4]);
+        Assert.Matches("player PLAYING \\S+ 45\\d\\.\\ds", s[7]);
+        Assert.Contains("nothing to select", s[10]);
+    }
+
+    [Fact]
+    public void ExitSavesPositionAndPutsTheMovieFirstInHistory()
+    {
+        AppRun run = new AppRun();
+        File.WriteAllText(Path.Combine(run.DataDir, "PLAY_RECORD.TXT"), "[{\"code\":\"QJ03\",\"position\":\"9000\",\"episode\":-1}]");
+        string[] s = Steps(run.Run("2DMoviePlay QJ06", Show, "gaze " + C + "Exit", "show"));
+
+        Assert.Contains("scene Main", s[2]);
+        Assert.DoesNotContain("VideoManager", s[3]);
+        Assert.Matches("^\\[\\{\"code\":\"QJ06\",\"position\":\"[1-9]\\d+\".*\"QJ03\"", File.ReadAllText(Path.Combine(run.DataDir, "PLAY_RECORD.TXT")));
+        Assert.Matches("\"data\":\\[\\{\"code\":\"QJ06\"", File.ReadAllText(Path.Combine(run.DataDir, "TAB_VR_HISTORY.json")));
+    }
+
+    [Fact]
+    public void VipMovieRefusesControlsAndCountsDownToThePurchase()
+    {
+        AppRun run = new AppRun();
+        string q = "UICanvas/QuitPlayConfirm";
+        string[] s = Steps(run.Run("360MoviePlay QJ01", Show, "gaze " + C360 + "Pause", "gaze " + C360 + "Menu/Tab#2",
+            "hit " + C360 + "ProSliderContainer 100", "gaze " + C360 + "ProSliderContainer",
+            "call " + q + " beginQuitApp", "show " + q, "gaze " + q, "wait 4", "show " + q,
+            "call " + q + " beginQuitApp", "wait 5.2", "show " + q));
+
+        Assert.Contains("nothing to select", s[2]);
+        Assert.Contains("nothing to select", s[3]);
+        Assert.Contains("nothing to select", s[5]);
+        Assert.Contains("Tip \"正在退出VR界面, 请摘下头盔 (5s)\"", s[7]);
+        Assert.Contains("(hidden)", s[10]);
+        Assert.Contains("(hidden)", s[13]);
+        Assert.Equal(new[] { "openVIP" }, Regex.Matches(run.JavaLog(), "openVIP").Select(m => m.Value).ToArray());
+    }
+}
