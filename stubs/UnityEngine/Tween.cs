@@ -55,8 +55,9 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        public static T Play<T>(this T t) where T : Tween { t.IsPlaying = true; return t; }
-        public static T Pause<T>(this T t) where T : Tween { t.IsPlaying = false; return t; }
+        // A null tween is passed back untouched (DOTween logs it), as when OnEnable runs before Start.
+        public static T Play<T>(this T t) where T : Tween { if (t != null) t.IsPlaying = true; return t; }
+        public static T Pause<T>(this T t) where T : Tween { if (t != null) t.IsPlaying = false; return t; }
     }
 
     public static class TweenSettingsExtensions

@@ -33,7 +33,7 @@ namespace UnityEngine
             get { return euler; }
             set { euler = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z)); }
         }
-        static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a; }
+        static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a + 0f; }  // + 0f: no -0
         public static Quaternion identity { get { return new Quaternion(); } }
         public override string ToString() { return euler.ToString(); }
     }
