@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using LitJson;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -28,6 +29,7 @@ public static class Program
         }
         try
         {
+            if (args.Length > 1) SetMovie(args[1]);
             Run(args.Length > 0 ? args[0] : "Main");
         }
         finally
@@ -66,6 +68,33 @@ public static class Program
             Frames(3);
             if (Report()) return;
         }
+    }
+
+    // A player scene started directly plays the movie of this code: the item the content server's
+    // lookup by code gives (read as the history loader reads it), else the local file of that name
+    // as the local tab holds it.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    static void SetMovie(string code)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("codes", code);
+        JsonData items = JsonMapper.ToObject(new WWW(SystemConfig.PlayHistoryURL, form).text)["body"]["categorysItems"];
+        if (items.Count > 0)
+        {
+            CurrentMovie.getInstance().CurrentMv = JsonUtils.jsonToMovieVo(items[0], "");
+            return;
+        }
+        JsonData files = JsonMapper.ToObject(CommuInterface.getLocalData(0));
+        for (int i = 0; i < files.Count; i++)
+        {
+            MovieVo mv = JsonUtils.jsonToLocalMovieVo(files[i], SystemConfig.BDBFCode);
+            if (mv.code != code) continue;
+            GlobalMediaInfo.getInstance().CurrentTabId = SystemConfig.BDBFCode;
+            GlobalMediaInfo.getInstance().GetTabInfo(SystemConfig.BDBFCode).data.Add(mv);
+            CurrentMovie.getInstance().CurrentMv = mv;
+            return;
+        }
+        Console.WriteLine("error: no movie " + code);
     }
 
     static void Do(string line)
@@ -114,12 +143,47 @@ public static class Program
                 GUI.QueueClick(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture));
                 Console.WriteLine("touch at " + w[1] + " " + w[2]);
                 break;
+            case "call":
+                // A scene event (a button's click list): shows the object and calls the method on its scripts.
+                GameObject target = Show.Find(arg);
+                target.SetActive(true);
+                target.SendMessage(w[2]);
+                Console.WriteLine("called " + w[2] + " on " + arg);
+                break;
+            case "turn":
+                Turn(float.Parse(arg, CultureInfo.InvariantCulture), w.Length > 2 ? float.Parse(w[2], CultureInfo.InvariantCulture) : 0);
+                break;
+            case "pose":
+                // The rest of the line: "VRCameraMain 1" has a space.
+                string path = line.Substring(4).Trim();
+                Transform t = Show.Find(path).transform;
+                Console.WriteLine(path + " at " + t.position + " turned " + t.rotation.eulerAngles + " scale " + t.localScale);
+                break;
             case "scene":
                 Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
                 break;
             default:
-                throw new ArgumentException("unknown command " + w[0] + " (look, away, gaze, wait, show, net, hit, click, scene, quit)");
+                throw new ArgumentException("unknown command " + w[0] + " (look, away, gaze, wait, show, net, hit, click, call, turn, pose, scene, quit)");
         }
+    }
+
+    // The head turns to yaw (left/right) and pitch (up/down) degrees: the headset's sensor turns the
+    // tracked head camera; a head whose tracking is off stays as it is.
+    static void Turn(float yaw, float pitch)
+    {
+        foreach (GameObject root in Show.Roots())
+            foreach (GvrHead head in root.GetComponentsInChildren<GvrHead>(false))
+            {
+                if (!head.trackRotation)
+                {
+                    Console.WriteLine("head not tracked: the view stays");
+                    return;
+                }
+                head.transform.localRotation = new Quaternion { eulerAngles = new Vector3(pitch, yaw, 0) };
+                Console.WriteLine("head turned to yaw " + yaw + " pitch " + pitch);
+                return;
+            }
+        Console.WriteLine("no tracked head in this scene");
     }
 
     // Looks at the object until its dwell has filled the reticle and fired (at most 3 s), then away.

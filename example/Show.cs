@@ -103,6 +103,10 @@ public static class Show
         if (raw != null && raw.texture != null) sb.Append(raw.texture.name == "loading" ? " (picture loading)" : " (picture)");
         CanvasGroup group = go.GetComponent<CanvasGroup>();
         if (group != null && group.alpha < 1) sb.Append(" alpha ").Append(group.alpha.ToString("0.0", CultureInfo.InvariantCulture));
+        GvrViewer viewer = go.GetComponent<GvrViewer>();
+        if (viewer != null) sb.Append(viewer.VRModeEnabled ? " VR mode" : " single screen");
+        GvrPointerInputModule gazeInput = go.GetComponent<GvrPointerInputModule>();
+        if (gazeInput != null) sb.Append(gazeInput.enabled ? " gaze input" : " touch input");
         MediaPlayerCtrl player = go.GetComponent<MediaPlayerCtrl>();
         if (player != null)
             sb.Append(" player ").Append(player.GetCurrentState()).Append(' ').Append(player.CurrentUrl)

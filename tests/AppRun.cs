@@ -49,7 +49,8 @@ public sealed class AppRun
             UseShellExecute = false,
         };
         psi.ArgumentList.Add(typeof(Scenes).Assembly.Location);
-        psi.ArgumentList.Add(scene);
+        // "scene" or "scene code": a player scene started with the code of its movie.
+        foreach (string arg in scene.Split(' ')) psi.ArgumentList.Add(arg);
         psi.Environment["VR_DATA_PATH"] = DataDir;
         psi.Environment["VR_MEDIA_HOST"] = Server.ContentUrl;
         foreach (KeyValuePair<string, string> e in Env) psi.Environment[e.Key] = e.Value;
