@@ -231,6 +231,7 @@ public class ViewTests
         Assert.Contains("GuideCanvas\n  Background2\n  Enter #FFFFFF99\n    Back #000000CC\n  EnterTip\n", steps[5]);
         Assert.Contains("scene Main", steps[6]);
         Assert.StartsWith("event+9+4\nevent+9+6\nevent+9+8\n", run.JavaLog());
+        Assert.DoesNotContain("error", output);
 
         run = new AppRun();
         output = run.Run("Guide", "gaze GuideCanvas/Play", "wait 1", "click 960 40");
