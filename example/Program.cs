@@ -150,6 +150,15 @@ public static class Program
                 target.SendMessage(w[2]);
                 Console.WriteLine("called " + w[2] + " on " + arg);
                 break;
+            case "turn":
+                Turn(float.Parse(arg, CultureInfo.InvariantCulture), w.Length > 2 ? float.Parse(w[2], CultureInfo.InvariantCulture) : 0);
+                break;
+            case "pose":
+                // The rest of the line: "VRCameraMain 1" has a space.
+                string path = line.Substring(4).Trim();
+                Transform t = Show.Find(path).transform;
+                Console.WriteLine(path + " at " + t.position + " turned " + t.rotation.eulerAngles + " scale " + t.localScale);
+                break;
             case "scene":
                 Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
                 break;
@@ -163,8 +172,27 @@ public static class Program
                 Console.WriteLine("key " + arg + " pressed");
                 break;
             default:
-                throw new ArgumentException("unknown command " + w[0] + " (look, away, gaze, wait, show, net, hit, click, call, scene, pause, key, quit)");
+                throw new ArgumentException("unknown command " + w[0] + " (look, away, gaze, wait, show, net, hit, click, call, turn, pose, scene, pause, key, quit)");
         }
+    }
+
+    // The head turns to yaw (left/right) and pitch (up/down) degrees: the headset's sensor turns the
+    // tracked head camera; a head whose tracking is off stays as it is.
+    static void Turn(float yaw, float pitch)
+    {
+        foreach (GameObject root in Show.Roots())
+            foreach (GvrHead head in root.GetComponentsInChildren<GvrHead>(false))
+            {
+                if (!head.trackRotation)
+                {
+                    Console.WriteLine("head not tracked: the view stays");
+                    return;
+                }
+                head.transform.localRotation = new Quaternion { eulerAngles = new Vector3(pitch, yaw, 0) };
+                Console.WriteLine("head turned to yaw " + yaw + " pitch " + pitch);
+                return;
+            }
+        Console.WriteLine("no tracked head in this scene");
     }
 
     // Looks at the object until its dwell has filled the reticle and fired (at most 3 s), then away.
