@@ -11,12 +11,12 @@ public class MovieLoad : MediaPlayUtil {
 
     private int playPosition;
     private bool first = true;
-    private bool handed = false;
 
 
     // Use this for initialization
     void Awake() {
-        prepareDetailInfo(CurrentMovie.getInstance().CurrentMv.code, CurrentMovie.getInstance().EpisodeIndex, CurrentMovie.getInstance().isEpisode());
+        // The player loads and takes the movie: it stays shown when touch mode hides this canvas.
+        VideoManagerGeter.Get().StartCoroutine(handOver());
     }
 
     // Use this for initialization
@@ -48,15 +48,6 @@ public class MovieLoad : MediaPlayUtil {
     }
 
     void Update() {
-        // The player gets the movie once the play info of its quality (the episode's for an episodic
-        // movie) is in; a local movie has none. It starts at the position read in Start.
-        if (!handed && (CurrentMovie.getInstance().IsLocalMv() || playInfoLoaded())) {
-            handed = true;
-            VideoManagerGeter.Get().ReLoadMovie(CurrentMovie.getInstance().getPlayURL(), CurrentMovie.getInstance().getPlayRate(), true);
-            if (playPosition > 0) VideoManagerGeter.Get().SeekTo(playPosition);
-            titleLabel.text = CurrentMovie.getInstance().GetCurrentMvName();
-        }
-
         // Runs once: the first time the player leaves NOT_READY, hiding is armed.
         if (first == true && VideoManagerGeter.Get().GetCurrentState().ToString() != "NOT_READY") {
             first = false;
@@ -71,6 +62,25 @@ public class MovieLoad : MediaPlayUtil {
                 canHide = false;
             }
         }
+    }
+
+    // The player gets the movie once the play info of its quality (the episode's for an episodic
+    // movie) is in; a local movie has none. It starts at the position read in Start.
+    private IEnumerator handOver() {
+        string code = CurrentMovie.getInstance().CurrentMv.code;
+        int episode = CurrentMovie.getInstance().EpisodeIndex;
+        yield return null;
+        IEnumerator load = GlobalMediaInfo.getInstance().MovieDetailInfo.ContainsKey(code) ? null : LoadItemDetail(code, episode, false);
+        while (load != null && load.MoveNext()) yield return load.Current;
+        if (CurrentMovie.getInstance().isEpisode() && GlobalMediaInfo.getInstance().MovieDetailInfo.ContainsKey(code)
+            && !GlobalMediaInfo.getInstance().ifContainSubmovieDetailInfo(code, episode)) {
+            load = LoadEpisodeURL(code, episode);
+            while (load.MoveNext()) yield return load.Current;
+        }
+        while (!CurrentMovie.getInstance().IsLocalMv() && !playInfoLoaded()) yield return null;
+        VideoManagerGeter.Get().ReLoadMovie(CurrentMovie.getInstance().getPlayURL(), CurrentMovie.getInstance().getPlayRate(), true);
+        if (playPosition > 0) VideoManagerGeter.Get().SeekTo(playPosition);
+        titleLabel.text = CurrentMovie.getInstance().GetCurrentMvName();
     }
 
     private bool playInfoLoaded() {
