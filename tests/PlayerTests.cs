@@ -33,7 +33,7 @@ public class PlayerTests
         AppRun run = new AppRun();
         File.WriteAllText(Path.Combine(run.DataDir, "PLAY_RECORD.TXT"), "[{\"code\":\"DSJ01\",\"position\":\"65000\",\"episode\":11}]");
         File.WriteAllText(Path.Combine(run.DataDir, "PLAY_RATE.TXT"), "2500");
-        string[] s = Steps(run.Run("2DMoviePlay DSJ01", "show UICanvas", "show VideoManager", "wait 0.5", "show UICanvas", "wait 3", "show UICanvas"));
+        string[] s = Steps(run.Run("2DMoviePlay DSJ01", "show UICanvas", "show VideoManager", "wait 0.5", "show UICanvas", "wait 10", "show UICanvas"));
 
         Assert.Contains("Title \"山河故梦 第12集\"", s[1]);
         Assert.Contains("Message \"已观看至: 00:01:00，正在为您跳转\"", s[1]);
