@@ -24,8 +24,9 @@ public class CameraRotationUtil
     }
 
     /// <summary>
-    /// With limit, the crosshair follows the head's direction from the pivot but no further than x
-    /// degrees up or down and y degrees left or right; without, it is straight ahead again.
+    /// With limit, the crosshair turns from the head back towards the content, which the rig has
+    /// turned by the pivot, but no further than x degrees up or down and y degrees left or right;
+    /// without, it is straight ahead again.
     /// </summary>
     public static void adjustCameraRotation(bool limit, float x, float y)
     {
@@ -33,8 +34,8 @@ public class CameraRotationUtil
         if (limit)
         {
             Vector3 head = getHead().localRotation.eulerAngles;
-            angles.x = clamp(head.x - pivotX, x);
-            angles.y = clamp(head.y - pivotY, y);
+            angles.x = clamp(pivotX - head.x, x);
+            angles.y = clamp(pivotY - head.y, y);
         }
         Quaternion rotation = Quaternion.identity;
         rotation.eulerAngles = angles;
