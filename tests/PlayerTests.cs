@@ -203,6 +203,24 @@ public class PlayerTests
     }
 
     [Fact]
+    public void ExitReturnsToTheTabOrTheDetailPageItWasPlayedFrom()
+    {
+        string h = "MainCanvas/Main/HorizPage/", exit = "gaze " + C360 + "Exit";
+        string[] s = Steps(new AppRun().Run("Main", "gaze MainCanvas/Main/TabPanel/Tab(Clone)#2", "look " + h + "Item3", "gaze " + h + "Item3/PlayButton",
+            exit, "show MainCanvas/Main", "look " + h + "Item2", "gaze " + h + "Item2/DetailButton", "gaze MainCanvas/MediaPage/Info/Play", exit,
+            "show MainCanvas", "gaze MainCanvas/MediaPage/Close", "gaze MainCanvas/Main/LocalMenu/History", "show " + h + "Item1"));
+
+        Assert.Contains("scene 360MoviePlay", s[3]);
+        Assert.Contains("Tab(Clone)#2 #1EBEFF", s[5]);
+        Assert.Contains("Title \"翼装飞越天门山\"", s[5]);
+        Assert.Contains("scene 360MoviePlay", s[8]);
+        Assert.Contains("scene Main", s[9]);
+        Assert.Contains("MediaPage\n    Info\n      BigPic (picture)\n      Title \"云端漫步张家界\"", s[10].Replace("\r", ""));
+        Assert.DoesNotContain("\n  Main", s[10]);
+        Assert.Contains("Title \"云端漫步张家界\"", s[13]);
+    }
+
+    [Fact]
     public void VipMovieRefusesControlsAndCountsDownToThePurchase()
     {
         AppRun run = new AppRun();
