@@ -8,8 +8,8 @@ using System.Threading.Tasks;
 using Xunit;
 
 // Issue 8: history, favourites, local files, the PC assist and the account page, through the host.
-// Plays and favourites are recorded in this process as the player and the media page record them
-// (PlayRecorder, GlobalCollectionRecord) into the run's data folder; the host is the next start.
+// Where a test records favourites in this process (GlobalCollectionRecord) into the run's data
+// folder, the host is the next start.
 public class LocalMenuTests
 {
     const string Main = "MainCanvas/Main/", Menu = "MainCanvas/Main/LocalMenu/", Page = "MainCanvas/Main/HorizPage/";
@@ -33,30 +33,25 @@ public class LocalMenuTests
         GlobalCollectionRecord.getInstance().LoadRecordsInfo();
     }
 
-    // As MovieLoad and PlayerExit do: the movie starts, then is left at a position.
-    static void Played(MovieVo mv, int episode, int positionMs)
-    {
-        CurrentMovie.getInstance().CurrentMv = mv;
-        CurrentMovie.getInstance().EpisodeIndex = episode;
-        GlobalPlayRecord.getInstance().UpdatePlayRecord(mv.code);
-        PlayRecorder.SetRecord(mv.code, positionMs);
-    }
-
     [Fact]
     public void HistoryListsPlayedMoviesOnNextStartAndOffline()
     {
         AppRun run = new AppRun();
-        UseData(run);
-        Played(new MovieVo { code = "QJ07", name = "翼装飞越天门山", type = "360" }, 0, 3725000);
-        Played(new MovieVo { code = "DSJ01", name = "山河故梦", type = "2D", episoded = true }, 2, 65000);
+        string tj = Main + "TJPage/", c = "UICanvas/Controller/";
+        // DSJ01 (episodic) played from the recommended tab and left, then QJ07 from the panorama tab, 5 s longer.
+        Assert.DoesNotContain("error", run.Run("Main", "look " + tj + "Item5", "gaze " + tj + "Item5/PlayButton", "gaze " + c + "Container/Exit",
+            "gaze " + Main + "TabPanel/Tab(Clone)#2", "look " + Page + "Item3", "gaze " + Page + "Item3/PlayButton", "wait 5",
+            "gaze " + c + "Container_new/detailMenus/Exit"));
+        string record = File.ReadAllText(Path.Combine(run.DataDir, "PLAY_RECORD.TXT"));
+        int Reached(string code) => int.Parse(Regex.Match(record, code + "\",\"position\":\"(\\d+)\"").Groups[1].Value) / 1000;
 
         string[] look = { "gaze " + Menu + "History", "show " + Page, "look " + Page + "Item1", "show " + Page + "Item1/TipImage",
             "away " + Page + "Item1", "look " + Page + "Item2", "show " + Page + "Item2/TipImage" };
         foreach (string output in new[] { run.Run("Main", look), RunOffline(run, look) })
         {
-            Assert.Equal(new[] { "山河故梦", "翼装飞越天门山" }, Titles(Shown(output, Page)));
-            Assert.Contains("\"观看至 3集 00:01:00\"", Shown(output, Page + "Item1/TipImage"));
-            Assert.Contains("\"观看至：01 : 02 : 00\"", Shown(output, Page + "Item2/TipImage"));
+            Assert.Equal(new[] { "翼装飞越天门山", "山河故梦" }, Titles(Shown(output, Page)));
+            Assert.Contains($"\"观看至：00 : 00 : {Reached("QJ07") - 5:00}\"", Shown(output, Page + "Item1/TipImage"));
+            Assert.Contains($"\"观看至 1集 00:00:{Reached("DSJ01"):00}\"", Shown(output, Page + "Item2/TipImage"));
             Assert.DoesNotContain("error", output);
         }
     }
@@ -96,6 +91,19 @@ public class LocalMenuTests
     }
 
     [Fact]
+    public void FavouritesCollectedOnTheDetailPageAndInThePlayerAreListed()
+    {
+        string d = "UICanvas/Controller/Container_new/detailMenus/";
+        string output = new AppRun().Run("Main", "look " + Main + "TJPage/Item5", "gaze " + Main + "TJPage/Item5/DetailButton",
+            "gaze MainCanvas/MediaPage/Info/Collect", "gaze MainCanvas/MediaPage/Close", "gaze " + Main + "TabPanel/Tab(Clone)#2",
+            "look " + Page + "Item3", "gaze " + Page + "Item3/PlayButton", "gaze " + d + "Collect", "gaze " + d + "Exit",
+            "gaze " + Menu + "Collection", "show " + Page);
+
+        Assert.Equal(new[] { "翼装飞越天门山", "山河故梦" }, Titles(Shown(output, Page)));
+        Assert.DoesNotContain("error", output);
+    }
+
+    [Fact]
     public void LocalFilesListedAndTheirTypeKept()
     {
         AppRun run = new AppRun();
@@ -117,6 +125,24 @@ public class LocalMenuTests
 
         output = run.Run("Main", "gaze " + Menu + "Local", "show " + Page + "Item1");
         Assert.Contains("VideoType [Texture/NewMenu/label_360]", Shown(output, Page + "Item1"));
+    }
+
+    [Fact]
+    public void LocalFilePlaysOfflineWhereACatalogueTileIsRefused()
+    {
+        AppRun run = new AppRun();
+        string videos = Path.Combine(run.DataDir, "videos");
+        Directory.CreateDirectory(videos);
+        File.WriteAllText(Path.Combine(videos, "a.mp4"), "");
+        run.Env["VR_LOCAL_VIDEOS"] = videos;
+        string[] s = run.Run("Main", "net none", "look " + Main + "TJPage/Item5", "gaze " + Main + "TJPage/Item5/PlayButton",
+            "show MainCanvas/AlertTips", "gaze " + Menu + "Local", "look " + Page + "Item1", "gaze " + Page + "Item1/PlayButton", "show VideoManager")
+            .Split("\n> ");
+
+        Assert.DoesNotContain("scene 2DMoviePlay", s[3]);
+        Assert.Contains("Text \"网络连接已断开，请检查网络设置\"", s[4]);
+        Assert.Contains("scene 2DMoviePlay", s[7]);
+        Assert.Contains("player PLAYING file://" + videos + "/a.mp4", s[8]);
     }
 
     [Fact]
