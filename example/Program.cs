@@ -147,7 +147,12 @@ public static class Program
                 // A scene event (a button's click list): shows the object and calls the method on its scripts.
                 GameObject target = Show.Find(arg);
                 target.SetActive(true);
-                target.SendMessage(w[2]);
+                // Or a static method of a script on it, as other code calls it (LockAngle.absUnlockScreen).
+                MethodInfo st = null;
+                foreach (MonoBehaviour c in target.GetComponentsInChildren<MonoBehaviour>(true))
+                    if (c.gameObject == target && st == null) st = c.GetType().GetMethod(w[2], BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null);
+                if (st != null) st.Invoke(null, null);
+                else target.SendMessage(w[2]);
                 Console.WriteLine("called " + w[2] + " on " + arg);
                 break;
             case "turn":

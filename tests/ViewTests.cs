@@ -45,12 +45,14 @@ public class ViewTests
         Assert.Matches("event\\+2\\+1\nstopAcceler\n(.*\n)*event\\+3\\+1\\+\\d+\n", run.JavaLog());
         Assert.DoesNotContain("error", output);
 
-        // The next start locks far; with the network notice up the lock and the favourite do not react.
-        output = run.Run("2DMoviePlay QJ06", Lock, "show UICanvas", "gaze UICanvas/UnLockPanel/Container/UnLock", "net none",
+        // The next start locks far; absUnlockScreen unlocks from anywhere (here, the hidden lock button);
+        // with the network notice up the lock and the favourite do not react.
+        output = run.Run("2DMoviePlay QJ06", Lock, "show UICanvas", "call UICanvas/Controller/Container/Lock absUnlockScreen", "net none",
             "wait 2.5", Lock, "gaze UICanvas/Controller/Container/Collect");
         Assert.Contains("Message \"已开启远景锁定模式\"", output);
         Assert.Contains("Label \"近景\"", output);
         Assert.Contains("event+2+0", run.JavaLog());
+        Assert.Matches("event\\+3\\+0\\+\\d+\n", run.JavaLog());
         Assert.Contains("Lock: nothing to select", output);
         Assert.Contains("Collect: nothing to select", output);
     }
