@@ -53,19 +53,10 @@ namespace UnityEngine
         }
 
         // A deep copy of the GameObject tree with shallow copies of its components; references that
-        // point inside the copied tree are re-pointed to the copy.
+        // point inside the copied tree are re-pointed to the copy. The scripts copy GameObjects only.
         public static T Instantiate<T>(T original) where T : Object
         {
-            if (original is GameObject g) return (T)(Object)GameObject.CloneTree(g);
-            if (original is Component c)
-            {
-                var map = new Dictionary<Object, Object>();
-                GameObject.CloneTree(c.go, map);
-                return (T)map[c];
-            }
-            var copy = (T)original.MemberwiseClone();
-            copy.name = original.name + "(Clone)";
-            return copy;
+            return (T)(Object)GameObject.CloneTree((GameObject)(Object)original);
         }
 
         internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
@@ -80,8 +71,6 @@ namespace UnityEngine
 
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, true) { }
 
@@ -248,11 +237,7 @@ namespace UnityEngine
 
         internal static GameObject CloneTree(GameObject original)
         {
-            return CloneTree(original, new Dictionary<Object, Object>());
-        }
-
-        internal static GameObject CloneTree(GameObject original, Dictionary<Object, Object> map)
-        {
+            var map = new Dictionary<Object, Object>();
             GameObject copy = CopyNode(original, null, map);
             copy.name = original.name + "(Clone)";
             foreach (Object o in map.Values)
@@ -459,7 +444,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material mat;
-        public Material material { get { return mat ?? (mat = new Material { name = name }); } set { mat = value; } }
+        public Material material { get { return mat ?? (mat = new Material { name = name }); } }
     }
 
     public sealed class CanvasGroup : Behaviour
