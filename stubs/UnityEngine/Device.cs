@@ -139,7 +139,6 @@ namespace UnityEngine
         static RaycastHit? gaze;
 
         public static void SetGazeHit(Transform t, Vector3 point) { gaze = new RaycastHit { transform = t, point = point }; }
-        public static void ClearGazeHit() { gaze = null; }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
@@ -153,7 +152,6 @@ namespace UnityEngine
         internal static double now;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float time { get { return (float)now; } }
 
         internal static void Advance(float seconds)
         {
@@ -203,11 +201,9 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
-            return new Sprite { name = texture.name, texture = texture };
+            return new Sprite { name = texture.name };
         }
     }
 
@@ -224,7 +220,7 @@ namespace UnityEngine
 
     // Done when constructed: a GET, a urlencoded form POST (failing while the network is off), or a
     // read of a file:// URL or plain path. `yield return www` resumes at the next frame.
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -263,7 +259,6 @@ namespace UnityEngine
         public string url { get; }
         public byte[] bytes { get; private set; }
         public string error { get; private set; }
-        public bool isDone { get { return true; } }
 
         public string text
         {
@@ -278,7 +273,5 @@ namespace UnityEngine
 
         // Percent-encoding with the space written as '+'.
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
-
-        public void Dispose() { }
     }
 }

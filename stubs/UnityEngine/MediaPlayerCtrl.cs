@@ -1,5 +1,5 @@
 // Stands in for MediaPlayerCtrl, the video player plugin (a device): it keeps the player's state,
-// URL, rate, volume and position; the position advances with game time while PLAYING. No video.
+// URL, volume and position; the position advances with game time while PLAYING. No video.
 using UnityEngine;
 
 public class MediaPlayerCtrl : MonoBehaviour
@@ -19,7 +19,7 @@ public class MediaPlayerCtrl : MonoBehaviour
     // Loaded at Start when set; m_bAutoPlay false leaves a loaded video READY until Play().
     public string m_strFileName;
     public bool m_bAutoPlay = true;
-    public int StubDurationMs = 600000;
+    const int StubDurationMs = 600000;
 
     MEDIAPLAYER_STATE state = MEDIAPLAYER_STATE.NOT_READY;
     bool playPending;
@@ -29,8 +29,6 @@ public class MediaPlayerCtrl : MonoBehaviour
     int networkStatus = 2;
 
     public string CurrentUrl { get; private set; }
-    public int CurrentRate { get; private set; }
-    public int NetworkStatus { get { return networkStatus; } }
 
     void Start()
     {
@@ -70,7 +68,6 @@ public class MediaPlayerCtrl : MonoBehaviour
     public void ReLoadMovie(string url, int rate, bool fromStart)
     {
         double keep = positionMs;
-        CurrentRate = rate;
         Load(url);
         if (!fromStart) positionMs = keep;
     }

@@ -1,12 +1,12 @@
 // Stands in for DOTween (DG.Tweening): the tweens the scripts create record their target, end value,
-// duration, loops, delay and play state; nothing is animated.
+// duration, loops and play state; nothing is animated.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast, FastBeyond360 }
 
     public abstract class Tween
     {
@@ -16,7 +16,6 @@ namespace DG.Tweening
         public object EndValue { get; internal set; }
         public float Duration { get; internal set; }
         public int Loops { get; internal set; } = 1;
-        public float Delay { get; internal set; }
         public bool IsPlaying { get; internal set; } = true;
     }
 
@@ -63,6 +62,6 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.Loops = loops; return t; }
-        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.Delay = delay; return t; }
+        public static T SetDelay<T>(this T t, float delay) where T : Tween { return t; }
     }
 }

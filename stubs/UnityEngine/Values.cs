@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y); }
     }
 
     public struct Vector3
@@ -35,19 +34,16 @@ namespace UnityEngine
         }
         static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a + 0f; }  // + 0f: no -0
         public static Quaternion identity { get { return new Quaternion(); } }
-        public override string ToString() { return euler.ToString(); }
     }
 
     public struct Color
     {
         public float r, g, b, a;
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public Color(float r, float g, float b) : this(r, g, b, 1f) { }
         public static Color white { get { return new Color(1, 1, 1, 1); } }
         public static Color green { get { return new Color(0, 1, 0, 1); } }
         public static Color red { get { return new Color(1, 0, 0, 1); } }
         public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f, 1); } }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
     }
 
     public struct Color32
@@ -69,9 +65,8 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
-        public Vector3 origin { get; }
-        public Vector3 direction { get; }
+        // The host sets the gaze hit (Physics.SetGazeHit), so the ray itself is not kept.
+        public Ray(Vector3 origin, Vector3 direction) { }
     }
 
     public struct RaycastHit
