@@ -5,7 +5,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
+using System.Text.Encodings.Web;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -93,27 +94,8 @@ namespace UnityEngine
                 foreach (string f in Directory.GetFiles(dir))
                     if (f.EndsWith(".mp4") || f.EndsWith(".rmvb") || f.EndsWith(".avi")) files.Add(f);
             files.Sort(StringComparer.Ordinal);
-            var sb = new StringBuilder("[");
-            foreach (string f in files)
-            {
-                if (sb.Length > 1) sb.Append(',');
-                sb.Append("{\"name\":").Append(Quote(Path.GetFileName(f)))
-                  .Append(",\"path\":").Append(Quote(Path.GetFullPath(f)))
-                  .Append(",\"size\":").Append(new FileInfo(f).Length).Append('}');
-            }
-            return sb.Append(']').ToString();
-        }
-
-        static string Quote(string s)
-        {
-            var sb = new StringBuilder("\"");
-            foreach (char c in s)
-            {
-                if (c == '"' || c == '\\') sb.Append('\\').Append(c);
-                else if (c < ' ') sb.Append("\\u").Append(((int)c).ToString("x4"));
-                else sb.Append(c);
-            }
-            return sb.Append('"').ToString();
+            var list = files.ConvertAll(f => new { name = Path.GetFileName(f), path = Path.GetFullPath(f), size = new FileInfo(f).Length });
+            return JsonSerializer.Serialize(list, new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
         }
 
         // The QR code info the phone received, once: the file is removed after reading.
