@@ -7,7 +7,8 @@ public class CommuInterface
 {
     private static AndroidJavaClass javaClass;
 
-    private static AndroidJavaClass getJavaClass()
+    // Also used by CrashReport and QRCodeInfoUtil: one Java class serves them all.
+    internal static AndroidJavaClass getJavaClass()
     {
         if (javaClass == null)
         {

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 public class CrashReport
 {
     /// <summary>
@@ -7,7 +5,6 @@ public class CrashReport
     /// </summary>
     public static string getChannelNumber()
     {
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.CommuInterface");
-        return jc.CallStatic<string>("getChannelNumber");
+        return CommuInterface.getJavaClass().CallStatic<string>("getChannelNumber");
     }
 }

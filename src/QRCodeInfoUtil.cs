@@ -6,14 +6,9 @@ using UnityEngine;
 /// </summary>
 public class QRCodeInfoUtil
 {
-    private static AndroidJavaClass getJavaClass()
-    {
-        return new AndroidJavaClass("com.unity3d.player.CommuInterface");
-    }
-
     public static bool isInVRMode()
     {
-        return getJavaClass().CallStatic<bool>("isInVRMode");
+        return CommuInterface.getJavaClass().CallStatic<bool>("isInVRMode");
     }
 
     /// <summary>
@@ -21,7 +16,7 @@ public class QRCodeInfoUtil
     /// </summary>
     public static void getQRCodeInfo()
     {
-        string json = getJavaClass().CallStatic<string>("getQRCodeInfo");
+        string json = CommuInterface.getJavaClass().CallStatic<string>("getQRCodeInfo");
         if (string.IsNullOrEmpty(json))
         {
             return;
