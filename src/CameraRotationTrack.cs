@@ -7,34 +7,30 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class CameraRotationTrack : MonoBehaviour
 {
-    private static CameraRotationTrack tracker;
-    private static string nextScene;
+    private string scene;
 
     /// <summary>
-    /// Called right after SceneManager.LoadScene(scene).
+    /// Called right after SceneManager.LoadScene(scene), which acts on the next frame: an object
+    /// kept over the load waits for that scene, re-centres it and goes.
     /// </summary>
     public static void recordChangeScene(string scene)
     {
-        nextScene = scene;
-        if (tracker == null)
-        {
-            GameObject go = new GameObject("CameraRotationTrack");
-            DontDestroyOnLoad(go);
-            tracker = go.AddComponent<CameraRotationTrack>();
-        }
+        GameObject go = new GameObject("CameraRotationTrack");
+        DontDestroyOnLoad(go);
+        go.AddComponent<CameraRotationTrack>().scene = scene;
     }
 
     void Update()
     {
-        if (nextScene == null || SceneManager.GetActiveScene().name != nextScene)
+        if (SceneManager.GetActiveScene().name != scene)
         {
             return;
         }
-        nextScene = null;
         // Scenes without the head rig have nothing to turn.
         if (GameObject.Find("VRCameraMain 1") != null)
         {
             CameraRotationUtil.recordYPivot();
         }
+        Destroy(gameObject);
     }
 }
