@@ -2,14 +2,12 @@
 // headset. Starts the stub servers unless VR_MEDIA_HOST is set, loads the scene given (default
 // "Main"), then reads commands from stdin, one a line, and prints what each did.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using LitJson;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 public static class Program
 {
