@@ -2,12 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using Xunit;
 
 // Runs the host (example/) in a process of its own, so each run starts from a fresh app state: its
 // own persistent data folder, pointed at one stub content server shared by the whole test run.
-// Run again on the same AppRun for a "next start" on the same data.
+// Run again on the same AppRun for a "next start" on the same data. Below: the helpers the tests share.
 public sealed class AppRun
 {
     static MediaServer.Server server;
@@ -36,8 +39,8 @@ public sealed class AppRun
         Directory.CreateDirectory(DataDir);
     }
 
-    // Starts the host in the scene, feeds the commands and "quit", returns what it printed.
-    public string Run(string scene, params string[] commands)
+    // Starts the host in the scene ("scene code": a player scene started with the code of its movie).
+    public Process Start(string scene)
     {
         ProcessStartInfo psi = new ProcessStartInfo("dotnet")
         {
@@ -49,12 +52,17 @@ public sealed class AppRun
             UseShellExecute = false,
         };
         psi.ArgumentList.Add(typeof(Scenes).Assembly.Location);
-        // "scene" or "scene code": a player scene started with the code of its movie.
         foreach (string arg in scene.Split(' ')) psi.ArgumentList.Add(arg);
         psi.Environment["VR_DATA_PATH"] = DataDir;
         psi.Environment["VR_MEDIA_HOST"] = Server.ContentUrl;
         foreach (KeyValuePair<string, string> e in Env) psi.Environment[e.Key] = e.Value;
-        using (Process p = Process.Start(psi))
+        return Process.Start(psi);
+    }
+
+    // Starts the host in the scene, feeds the commands and "quit", returns what it printed.
+    public string Run(string scene, params string[] commands)
+    {
+        using (Process p = Start(scene))
         {
             Task<string> output = p.StandardOutput.ReadToEndAsync();
             Task<string> errors = p.StandardError.ReadToEndAsync();
@@ -76,5 +84,44 @@ public sealed class AppRun
     {
         string path = Path.Combine(DataDir, "java.log");
         return File.Exists(path) ? File.ReadAllText(path) : "";
+    }
+
+    // Empty video files in a folder that the Java side lists as the phone's local videos.
+    public string LocalVideos(params string[] files)
+    {
+        string dir = Path.Combine(DataDir, "videos");
+        Directory.CreateDirectory(dir);
+        foreach (string f in files) File.WriteAllText(Path.Combine(dir, f), "");
+        Env["VR_LOCAL_VIDEOS"] = dir;
+        return dir;
+    }
+
+    // What the host printed for each command: [0] the start, [i] the i-th command.
+    public static string[] Steps(string output)
+    {
+        Assert.DoesNotContain("error", output);
+        return Regex.Split(output, "\r?\n> ");
+    }
+
+    // What the n-th run of the command printed.
+    public static string After(string output, string command, int nth = 1)
+    {
+        string[] parts = output.Split("> " + command + "\n");
+        Assert.True(parts.Length > nth, "no " + command + " #" + nth + " in\n" + output);
+        return parts[nth].Split("\n> ")[0];
+    }
+
+    public static string[] Titles(string shown)
+    {
+        return Regex.Matches(shown, "Title \"([^\"]*)\"").Select(m => m.Groups[1].Value).ToArray();
+    }
+
+    // A fresh persistent data folder for scripts run in the test's own process.
+    public static string UseTempData()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "vr-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        UnityEngine.Application.persistentDataPath = dir;
+        return dir;
     }
 }

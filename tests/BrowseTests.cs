@@ -1,8 +1,8 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static AppRun;
 
 // Browsing the catalogue in the Main scene (issue 6): tabs, paging, second and sort menus, the
 // recommended batches, quitting and the poster tiles, run through the host as a user does.
@@ -13,18 +13,6 @@ public class BrowseTests
     static string Tab(int n)
     {
         return "gaze " + M + "TabPanel/Tab(Clone)#" + n;
-    }
-
-    // What each command printed: [0] the start, [i] the i-th command.
-    static string[] Steps(string output)
-    {
-        Assert.DoesNotContain("error", output);
-        return Regex.Split(output, "\r?\n> ");
-    }
-
-    static string[] Titles(string step)
-    {
-        return Regex.Matches(step, "Title \"([^\"]*)\"").Select(m => m.Groups[1].Value).ToArray();
     }
 
     static void Shown(string step, string line)

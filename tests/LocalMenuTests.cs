@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
+using static AppRun;
 
 // Issue 8: history, favourites, local files, the PC assist and the account page, through the host.
 // Where a test records favourites in this process (GlobalCollectionRecord) into the run's data
@@ -14,16 +15,10 @@ public class LocalMenuTests
 {
     const string Main = "MainCanvas/Main/", Menu = "MainCanvas/Main/LocalMenu/", Page = "MainCanvas/Main/HorizPage/";
 
-    // What "show PATH" printed, up to the next command.
+    // What "show PATH" printed.
     static string Shown(string output, string path, int nth = 1)
     {
-        string[] parts = output.Split("> show " + path + "\n");
-        return parts[nth].Split("\n> ")[0];
-    }
-
-    static string[] Titles(string shown)
-    {
-        return Regex.Matches(shown, "Title \"([^\"]*)\"").Select(m => m.Groups[1].Value).ToArray();
+        return After(output, "show " + path, nth);
     }
 
     static void UseData(AppRun run)

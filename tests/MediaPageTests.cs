@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
+using static AppRun;
 
 // The media page, topics, ads and playing from a tile (UIItemDetailBtn, MediaPageLoader, MediaInfoInit,
 // BitRateItem, EpisodeInfoInit, RecommendManager, MediaPlayUtil, QuitAppConfirm, BackMain).
@@ -17,16 +18,6 @@ public class MediaPageTests
     static string Open(string tile, string button = "DetailButton")
     {
         return "look " + tile + "\ngaze " + tile + "/" + button;
-    }
-
-    // What the n-th run of command `cmd` printed.
-    static string After(string output, string cmd, int n = 1)
-    {
-        int at = -1;
-        for (int i = 0; i < n; i++) at = output.IndexOf("> " + cmd + "\n", at + 1, StringComparison.Ordinal);
-        Assert.True(at >= 0, "no " + cmd + " in\n" + output);
-        int end = output.IndexOf("\n> ", at + 1, StringComparison.Ordinal);
-        return output.Substring(at, (end < 0 ? output.Length : end) - at);
     }
 
     static void Records(AppRun run, string json)
@@ -84,12 +75,10 @@ public class MediaPageTests
     static string RunWithOutage(string before, string away, string after)
     {
         MediaServer.Server server = MediaServer.Server.Start(0, 0);
-        ProcessStartInfo psi = new ProcessStartInfo("dotnet", new[] { typeof(Scenes).Assembly.Location }) { RedirectStandardInput = true,
-            RedirectStandardOutput = true, RedirectStandardError = true, StandardInputEncoding = new UTF8Encoding(false), StandardOutputEncoding = Encoding.UTF8 };
-        psi.Environment["VR_DATA_PATH"] = new AppRun().DataDir;
-        psi.Environment["VR_MEDIA_HOST"] = server.ContentUrl;
+        AppRun run = new AppRun();
+        run.Env["VR_MEDIA_HOST"] = server.ContentUrl;
         StringBuilder output = new StringBuilder();
-        using (Process p = Process.Start(psi))
+        using (Process p = run.Start("Main"))
         {
             p.BeginErrorReadLine();
             try
@@ -258,7 +247,7 @@ public class MediaPageTests
 
         string topic = After(output, "show MainCanvas/Main");
         Assert.Contains("TabDescription \"海岛潜水专题\"", topic);
-        Assert.Equal(new[] { "海底珊瑚世界", "雪山速降", "环球潜水日记", "潜水装备展" }, Regex.Matches(topic, "Title \"([^\"]*)\"").Select(m => m.Groups[1].Value));
+        Assert.Equal(new[] { "海底珊瑚世界", "雪山速降", "环球潜水日记", "潜水装备展" }, Titles(topic));
         Assert.Contains("\n  BackMain", topic);
         Assert.DoesNotContain("TabPanel", topic);
         // An ad without inside_open is opened by the system.

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using LitJson;
 using Xunit;
 
@@ -13,13 +12,6 @@ public class ModelTests
     private static GlobalMediaInfo G
     {
         get { return GlobalMediaInfo.getInstance(); }
-    }
-
-    private static void useTempData()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "vr-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        UnityEngine.Application.persistentDataPath = dir;
     }
 
     [Fact]
@@ -148,7 +140,7 @@ public class ModelTests
     [Fact]
     public void TabSavedAndReadBack()
     {
-        useTempData();
+        AppRun.UseTempData();
         Assert.Null(JsonUtils.UnSerializeMediaInfo(SystemConfig.HistoryCode));
 
         TabInfo tab = new TabInfo { tabId = SystemConfig.HistoryCode, totalCount = 1, totalPage = 1, displayablePage = 1 };

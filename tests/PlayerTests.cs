@@ -3,19 +3,13 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static AppRun;
 
 // The player scenes (issue 9): playback and its controls, started with a movie's code.
 public class PlayerTests
 {
     const string C = "UICanvas/Controller/Container/", C360 = "UICanvas/Controller/Container_new/detailMenus/";
     const string Show = "call UICanvas/Controller Show";
-
-    // What the host printed for each command: [0] the start, [i] the i-th command.
-    static string[] Steps(string output)
-    {
-        Assert.DoesNotContain("error", output);
-        return Regex.Split(output, "\n> ");
-    }
 
     static double Seconds(string step)
     {
@@ -158,10 +152,7 @@ public class PlayerTests
     public void LocalMovieChangesTypeAndIsNotRecordedOnExit()
     {
         AppRun run = new AppRun();
-        string videos = Path.Combine(run.DataDir, "videos");
-        Directory.CreateDirectory(videos);
-        File.WriteAllText(Path.Combine(videos, "trip.mp4"), "");
-        run.Env["VR_LOCAL_VIDEOS"] = videos;
+        string videos = run.LocalVideos("trip.mp4");
         string[] s = Steps(run.Run("2DMoviePlay trip.mp4", Show, "show " + C + "Menu", "gaze " + C + "Menu/Tab#2", "show " + C + "VideoTypePanel",
             "gaze " + C + "VideoTypePanel/Item#1", "gaze " + C + "VideoTypePanel/Item#5", "show VideoManager", "gaze " + C360 + "Exit"));
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -11,13 +10,6 @@ public class RecordTests
     private static CurrentMovie CM
     {
         get { return CurrentMovie.getInstance(); }
-    }
-
-    private static void useTempData()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "vr-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        UnityEngine.Application.persistentDataPath = dir;
     }
 
     private static MovieDetail detailOf(params int[] bitrates)
@@ -31,7 +23,7 @@ public class RecordTests
     [Fact]
     public void PlayHistoryOrderPositionEpisodeAndFile()
     {
-        useTempData();
+        AppRun.UseTempData();
         GlobalPlayRecord record = GlobalPlayRecord.getInstance();
         record.LoadRecordsInfo();
         Assert.False(record.hasPlayRecord());
@@ -69,7 +61,7 @@ public class RecordTests
     [Fact]
     public void FavouritesWithAndWithoutTabUpdate()
     {
-        useTempData();
+        AppRun.UseTempData();
         GlobalCollectionRecord fav = GlobalCollectionRecord.getInstance();
         fav.LoadRecordsInfo();
         TabInfo tab = GlobalMediaInfo.getInstance().GetTabInfo(SystemConfig.CollectionCode);
@@ -106,7 +98,7 @@ public class RecordTests
     [Fact]
     public void PlayInfosFromDetailAndSavedQuality()
     {
-        useTempData();
+        AppRun.UseTempData();
         CM.CurrentMv = new MovieVo { code = "R1", playUrl = "item-url", rating = "1300" };
         // Before the detail is loaded: the item's own URL and rate.
         Assert.Equal("item-url", CM.getPlayURL());
@@ -142,7 +134,7 @@ public class RecordTests
     [Fact]
     public void VipMovieOrEpisodeNeedsAccount()
     {
-        useTempData();
+        AppRun.UseTempData();
         CM.CurrentMv = new MovieVo { code = "V1", isVIP = true };
         Assert.True(CM.NeedVIPAccount);
 

@@ -77,10 +77,7 @@ public class ViewTests
         string output = run.Run("2DMoviePlay QJ06", toggle, "show UICanvas/Controller", toggle, "show UICanvas/Controller");
         Assert.Matches("play_collected_normal(.|\n)*play_collect_normal", output.Substring(output.IndexOf("> gaze")));
 
-        string dir = Path.Combine(run.DataDir, "videos");
-        Directory.CreateDirectory(dir);
-        File.WriteAllText(Path.Combine(dir, "home.mp4"), "");
-        run.Env["VR_LOCAL_VIDEOS"] = dir;
+        run.LocalVideos("home.mp4");
         output = run.Run("2DMoviePlay home.mp4", "show UICanvas/Controller");
         Assert.Contains("Pause", output);
         Assert.DoesNotContain("Collect", output);
