@@ -55,16 +55,18 @@ public class BrowseTests
     public void EmptyTabTipHidesAfterFiveSecondsAndOfflineOnlyLoadedTabsOpen()
     {
         AppRun run = new AppRun();
-        string[] s = Steps(run.Run("Main", Tab(6), "show MainCanvas/AlertTips", "wait 5.2", "show MainCanvas/AlertTips",
-            "net none", Tab(2), Tab(6), "show MainCanvas"));
+        string[] s = Steps(run.Run("Main", Tab(6), "show MainCanvas/AlertTips", "wait 3", "show MainCanvas/AlertTips", "wait 2.2",
+            "show MainCanvas/AlertTips", "net none", Tab(2), Tab(6), "show MainCanvas"));
 
+        // AlertTips shows the tip under MainCanvas for its 5 s.
         Shown(s[2], "Text \"抱歉，暂时没有内容哦！请去其他频道观看节目！\"");
-        Shown(s[4], "MainCanvas/AlertTips (hidden)");
+        Assert.DoesNotContain("hidden", s[4]);
+        Shown(s[6], "MainCanvas/AlertTips (hidden)");
         // Offline the loaded tab opens; the empty one is refused and the highlight stays.
-        Shown(s[8], "Text \"网络连接已断开，请检查网络设置\"");
-        Shown(s[8], "Label \"1 / 2\"");
-        Shown(s[8], "Tab(Clone)#2 #1EBEFF");
-        Shown(s[8], "Tab(Clone)#6 #454545");
+        Shown(s[10], "Text \"网络连接已断开，请检查网络设置\"");
+        Shown(s[10], "Label \"1 / 2\"");
+        Shown(s[10], "Tab(Clone)#2 #1EBEFF");
+        Shown(s[10], "Tab(Clone)#6 #454545");
         Assert.DoesNotContain("VR_QJ+VR_YG", run.JavaLog());
     }
 

@@ -99,13 +99,10 @@ public class LocalMenuTests
     }
 
     [Fact]
-    public void LocalFilesListedAndTheirTypeKept()
+    public void LocalFilesListedTheirTypeKeptAndPlayedOffline()
     {
         AppRun run = new AppRun();
-        string videos = Path.Combine(run.DataDir, "videos");
-        Directory.CreateDirectory(videos);
-        foreach (string f in new[] { "b.avi", "a.mp4", "notes.txt", "c.rmvb" }) File.WriteAllText(Path.Combine(videos, f), "");
-        run.Env["VR_LOCAL_VIDEOS"] = videos;
+        string videos = run.LocalVideos("b.avi", "a.mp4", "notes.txt", "c.rmvb");
 
         string output = run.Run("Main", "gaze " + Menu + "Local", "show " + Main);
         Assert.Equal(new[] { "a.mp4", "b.avi", "c.rmvb" }, Titles(Shown(output, Main)));
@@ -118,26 +115,12 @@ public class LocalMenuTests
         local.data[0].type = "360";
         JsonUtils.SerializeMediaInfo(SystemConfig.BDBFCode, local);
 
-        output = run.Run("Main", "gaze " + Menu + "Local", "show " + Page + "Item1");
+        // With the network off it plays from the phone, in the scene of its type.
+        output = run.Run("Main", "net none", "gaze " + Menu + "Local", "show " + Page + "Item1", "look " + Page + "Item1",
+            "gaze " + Page + "Item1/PlayButton", "show VideoManager");
         Assert.Contains("VideoType [Texture/NewMenu/label_360]", Shown(output, Page + "Item1"));
-    }
-
-    [Fact]
-    public void LocalFilePlaysOfflineWhereACatalogueTileIsRefused()
-    {
-        AppRun run = new AppRun();
-        string videos = Path.Combine(run.DataDir, "videos");
-        Directory.CreateDirectory(videos);
-        File.WriteAllText(Path.Combine(videos, "a.mp4"), "");
-        run.Env["VR_LOCAL_VIDEOS"] = videos;
-        string[] s = run.Run("Main", "net none", "look " + Main + "TJPage/Item5", "gaze " + Main + "TJPage/Item5/PlayButton",
-            "show MainCanvas/AlertTips", "gaze " + Menu + "Local", "look " + Page + "Item1", "gaze " + Page + "Item1/PlayButton", "show VideoManager")
-            .Split("\n> ");
-
-        Assert.DoesNotContain("scene 2DMoviePlay", s[3]);
-        Assert.Contains("Text \"网络连接已断开，请检查网络设置\"", s[4]);
-        Assert.Contains("scene 2DMoviePlay", s[7]);
-        Assert.Contains("player PLAYING file://" + videos + "/a.mp4", s[8]);
+        Assert.Contains("scene 360MoviePlay", After(output, "gaze " + Page + "Item1/PlayButton"));
+        Assert.Contains("player PLAYING file://" + videos + "/a.mp4", Shown(output, "VideoManager"));
     }
 
     [Fact]

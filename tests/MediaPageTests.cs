@@ -220,7 +220,7 @@ public class MediaPageTests
     public void PlayFromATileLoadsTheSceneOfItsTypeOnlyOnline()
     {
         AppRun run = new AppRun();
-        string output = run.Run("Main", "net none", Open(Tj + "Item5"), "gaze " + Tj + "Item5/PlayButton", "show MainCanvas/AlertTips", "net wifi",
+        string output = run.Run("Main", "net none", Open(Tj + "Item5", "PlayButton"), "show MainCanvas/AlertTips", "net wifi",
             Open(Tj + "Item3", "PlayButton"), "scene");
 
         Assert.Contains("Text \"网络连接已断开，请检查网络设置\"", After(output, "show MainCanvas/AlertTips"));

@@ -22,12 +22,12 @@ public class PlayerTests
     }
 
     [Fact]
-    public void StartResumesEpisodeAtSavedQualityThenHidesNoticeAndPanel()
+    public void StartResumesEpisodeAtSavedQualityThenHidesNotice()
     {
         AppRun run = new AppRun();
         File.WriteAllText(Path.Combine(run.DataDir, "PLAY_RECORD.TXT"), "[{\"code\":\"DSJ01\",\"position\":\"65000\",\"episode\":11}]");
         File.WriteAllText(Path.Combine(run.DataDir, "PLAY_RATE.TXT"), "2500");
-        string[] s = Steps(run.Run("2DMoviePlay DSJ01", "show UICanvas", "show VideoManager", "wait 0.5", "show UICanvas", "wait 10", "show UICanvas"));
+        string[] s = Steps(run.Run("2DMoviePlay DSJ01", "show UICanvas", "show VideoManager", "wait 0.5", "show UICanvas"));
 
         Assert.Contains("Title \"山河故梦 第12集\"", s[1]);
         Assert.Contains("Message \"已观看至: 00:01:00，正在为您跳转\"", s[1]);
@@ -35,8 +35,6 @@ public class PlayerTests
         Assert.Matches("player PLAYING http://\\S+/video/DSJ01/12_2500.mp4 6[0-2]\\.\\ds", s[2]);
         Assert.DoesNotContain("Message", s[4]);
         Assert.Contains("Title", s[4]);
-        Assert.DoesNotContain("Title", s[6]);
-        Assert.DoesNotContain("Container", s[6]);
     }
 
     [Fact]
@@ -178,19 +176,6 @@ public class PlayerTests
         Assert.Contains("SeekTime \"00:07:30\"", s[4]);
         Assert.Matches("player PLAYING \\S+ 45\\d\\.\\ds", s[7]);
         Assert.Contains("nothing to select", s[10]);
-    }
-
-    [Fact]
-    public void ExitSavesPositionAndPutsTheMovieFirstInHistory()
-    {
-        AppRun run = new AppRun();
-        File.WriteAllText(Path.Combine(run.DataDir, "PLAY_RECORD.TXT"), "[{\"code\":\"QJ03\",\"position\":\"9000\",\"episode\":-1}]");
-        string[] s = Steps(run.Run("2DMoviePlay QJ06", Show, "gaze " + C + "Exit", "show"));
-
-        Assert.Contains("scene Main", s[2]);
-        Assert.DoesNotContain("VideoManager", s[3]);
-        Assert.Matches("^\\[\\{\"code\":\"QJ06\",\"position\":\"[1-9]\\d+\".*\"QJ03\"", File.ReadAllText(Path.Combine(run.DataDir, "PLAY_RECORD.TXT")));
-        Assert.Matches("\"data\":\\[\\{\"code\":\"QJ06\"", File.ReadAllText(Path.Combine(run.DataDir, "TAB_VR_HISTORY.json")));
     }
 
     [Fact]

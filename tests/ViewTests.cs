@@ -158,6 +158,7 @@ public class ViewTests
         Assert.Contains("Container", steps[5]);
         Assert.DoesNotContain("LockHelp", steps[7]);
         Assert.DoesNotContain("Container", steps[7]);
+        Assert.DoesNotContain("Title", steps[7]);
     }
 
     [Fact]
