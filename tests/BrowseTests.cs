@@ -1,8 +1,8 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static AppRun;
 
 // Browsing the catalogue in the Main scene (issue 6): tabs, paging, second and sort menus, the
 // recommended batches, quitting and the poster tiles, run through the host as a user does.
@@ -13,18 +13,6 @@ public class BrowseTests
     static string Tab(int n)
     {
         return "gaze " + M + "TabPanel/Tab(Clone)#" + n;
-    }
-
-    // What each command printed: [0] the start, [i] the i-th command.
-    static string[] Steps(string output)
-    {
-        Assert.DoesNotContain("error", output);
-        return Regex.Split(output, "\r?\n> ");
-    }
-
-    static string[] Titles(string step)
-    {
-        return Regex.Matches(step, "Title \"([^\"]*)\"").Select(m => m.Groups[1].Value).ToArray();
     }
 
     static void Shown(string step, string line)
@@ -67,16 +55,18 @@ public class BrowseTests
     public void EmptyTabTipHidesAfterFiveSecondsAndOfflineOnlyLoadedTabsOpen()
     {
         AppRun run = new AppRun();
-        string[] s = Steps(run.Run("Main", Tab(6), "show MainCanvas/AlertTips", "wait 5.2", "show MainCanvas/AlertTips",
-            "net none", Tab(2), Tab(6), "show MainCanvas"));
+        string[] s = Steps(run.Run("Main", Tab(6), "show MainCanvas/AlertTips", "wait 3", "show MainCanvas/AlertTips", "wait 2.2",
+            "show MainCanvas/AlertTips", "net none", Tab(2), Tab(6), "show MainCanvas"));
 
+        // AlertTips shows the tip under MainCanvas for its 5 s.
         Shown(s[2], "Text \"抱歉，暂时没有内容哦！请去其他频道观看节目！\"");
-        Shown(s[4], "MainCanvas/AlertTips (hidden)");
+        Assert.DoesNotContain("hidden", s[4]);
+        Shown(s[6], "MainCanvas/AlertTips (hidden)");
         // Offline the loaded tab opens; the empty one is refused and the highlight stays.
-        Shown(s[8], "Text \"网络连接已断开，请检查网络设置\"");
-        Shown(s[8], "Label \"1 / 2\"");
-        Shown(s[8], "Tab(Clone)#2 #1EBEFF");
-        Shown(s[8], "Tab(Clone)#6 #454545");
+        Shown(s[10], "Text \"网络连接已断开，请检查网络设置\"");
+        Shown(s[10], "Label \"1 / 2\"");
+        Shown(s[10], "Tab(Clone)#2 #1EBEFF");
+        Shown(s[10], "Tab(Clone)#6 #454545");
         Assert.DoesNotContain("VR_QJ+VR_YG", run.JavaLog());
     }
 
