@@ -78,8 +78,7 @@ public class MovieLoad : MediaPlayUtil {
             while (load.MoveNext()) yield return load.Current;
         }
         while (!CurrentMovie.getInstance().IsLocalMv() && !playInfoLoaded()) yield return null;
-        VideoManagerGeter.Get().ReLoadMovie(CurrentMovie.getInstance().getPlayURL(), CurrentMovie.getInstance().getPlayRate(), true);
-        if (playPosition > 0) VideoManagerGeter.Get().SeekTo(playPosition);
+        if (loadStream() && playPosition > 0) VideoManagerGeter.Get().SeekTo(playPosition);
         titleLabel.text = CurrentMovie.getInstance().GetCurrentMvName();
     }
 
@@ -87,6 +86,16 @@ public class MovieLoad : MediaPlayUtil {
         string code = CurrentMovie.getInstance().CurrentMv.code;
         return GlobalMediaInfo.getInstance().MovieDetailInfo.ContainsKey(code) && (!CurrentMovie.getInstance().isEpisode()
             || GlobalMediaInfo.getInstance().ifContainSubmovieDetailInfo(code, CurrentMovie.getInstance().EpisodeIndex));
+    }
+
+    // A movie or episode behind the membership wall gets no stream: the player is emptied.
+    private bool loadStream() {
+        if (CurrentMovie.getInstance().NeedVIPAccount) {
+            VideoManagerGeter.Get().UnLoad();
+            return false;
+        }
+        VideoManagerGeter.Get().ReLoadMovie(CurrentMovie.getInstance().getPlayURL(), CurrentMovie.getInstance().getPlayRate(), true);
+        return true;
     }
 
     //update movie
@@ -100,7 +109,7 @@ public class MovieLoad : MediaPlayUtil {
     public void reload(int episodeIndex) {
         CurrentMovie.getInstance().EpisodeIndex = episodeIndex; //update episode index for click
 
-        VideoManagerGeter.Get().ReLoadMovie(CurrentMovie.getInstance().getPlayURL(), CurrentMovie.getInstance().getPlayRate(),true);
+        loadStream();
         ScheduleView.ResetSchedule();
         messageUtil.MessageHideQuickly();
         titleLabel.text = CurrentMovie.getInstance().GetCurrentMvName(); //update new title       

@@ -197,14 +197,14 @@ public class PlayerTests
     }
 
     [Fact]
-    public void VipMovieRefusesControlsAndCountsDownToThePurchase()
+    public void VipMovieAndEpisodeGetNoStreamRefuseControlsAndCountDownToThePurchase()
     {
         AppRun run = new AppRun();
         string q = "UICanvas/QuitPlayConfirm";
         string[] s = Steps(run.Run("360MoviePlay QJ01", Show, "gaze " + C360 + "Pause", "gaze " + C360 + "Menu/Tab#2",
             "hit " + C360 + "ProSliderContainer 100", "gaze " + C360 + "ProSliderContainer",
             "call " + q + " beginQuitApp", "show " + q, "gaze " + q, "wait 4", "show " + q,
-            "call " + q + " beginQuitApp", "wait 5.2", "show " + q));
+            "call " + q + " beginQuitApp", "wait 5.2", "show " + q, "show VideoManager", "show UICanvas/Title"));
 
         Assert.Contains("nothing to select", s[2]);
         Assert.Contains("nothing to select", s[3]);
@@ -213,5 +213,17 @@ public class PlayerTests
         Assert.Contains("(hidden)", s[10]);
         Assert.Contains("(hidden)", s[13]);
         Assert.Equal(new[] { "openVIP" }, Regex.Matches(run.JavaLog(), "openVIP").Select(m => m.Value).ToArray());
+        Assert.Contains("player NOT_READY  0.0s", s[14]);
+        Assert.Contains("Title \"冰岛极光之夜\"", s[15]);
+
+        // Episode 12 of the drama is free, episode 13 (the slot after it) is VIP.
+        run = new AppRun();
+        File.WriteAllText(Path.Combine(run.DataDir, "PLAY_RECORD.TXT"), "[{\"code\":\"DSJ01\",\"position\":\"0\",\"episode\":11}]");
+        string e = C + "EpisodePanel/";
+        s = Steps(run.Run("2DMoviePlay DSJ01", "show VideoManager", Show, "gaze " + C + "Menu/Tab#3", "gaze " + e + "TVPanel/Item#3",
+            "wait 1", "show VideoManager", "show UICanvas/Title"));
+        Assert.Contains("player PLAYING http://", s[1]);
+        Assert.Contains("player NOT_READY  0.0s", s[6]);
+        Assert.Contains("Title \"山河故梦 第13集\"", s[7]);
     }
 }
