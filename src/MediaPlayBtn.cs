@@ -25,6 +25,9 @@ public class MediaPlayBtn : MediaPlayUtil {
 		// Clears the reticle fill so the next gaze starts from empty.
 		GetReticle ().fillAmount = 0;
 
-		playMedia ();
+		if (couldPlay ()) {
+			MediaPageEventReporter.playMedia (CurrentMovie.getInstance ().getPlayRate ());
+			playMedia ();
+		}
 	}
 }

@@ -31,13 +31,6 @@ public class CallsAndPartsTests
             BitRateChangeEventReporter.changeBitRate("2D", 1300, 2500);
             LockEventReporter.startLock(1);
             LockEventReporter.unLock();
-            // The page records carry the tab and page of the last openPage.
-            MediaPageEventReporter.openPage("EV_TAB", 3);
-            MediaPageEventReporter.changePlayRate(1300, 2500);
-            MediaPageEventReporter.playMedia(2500);
-            MediaPageEventReporter.closePage();
-            MediaPageEventReporter.openPage("EV_TAB2", 1);
-            MediaPageEventReporter.closePage();
         }
         finally
         {
@@ -47,8 +40,16 @@ public class CallsAndPartsTests
         Assert.Equal(new[] { "event+9+8", "event+14", "event+10+EV_TAB+2+EV1", "event+13+1+2D+3D", "event+1+A+B", "event+8+2D+1300+2500", "event+2+1" },
             lines.Take(7).ToArray());
         Assert.Matches("^event\\+3\\+1\\+\\d+$", lines[7]);
-        Assert.Equal(new[] { "event+4+EV_TAB+3", "event+5+EV_TAB+3+1300+2500", "event+6+EV_TAB+3+2500", "event+7+EV_TAB+3+True", "event+4+EV_TAB2+1", "event+7+EV_TAB2+1+False" },
-            lines.Skip(8).ToArray());
+
+        // The page records carry the tab and page the media page was opened on; a tile's own play
+        // button and a play refused offline record no page play.
+        AppRun run = new AppRun();
+        string h = "MainCanvas/Main/HorizPage/Item1", exit = "gaze UICanvas/Controller/Container_new/detailMenus/Exit";
+        run.Run("Main", "gaze MainCanvas/Main/TabPanel/Tab(Clone)#2", "gaze MainCanvas/Main/PageBar/Forward", "look " + h, "gaze " + h + "/PlayButton",
+            exit, "look " + h, "gaze " + h + "/DetailButton", "gaze MainCanvas/MediaPage/Info/BitRate#2", "net none",
+            "gaze MainCanvas/MediaPage/Info/Play", "net wifi", "gaze MainCanvas/MediaPage/Info/Play", exit, "gaze MainCanvas/MediaPage/Close");
+        Assert.Equal(new[] { "event+4+VR_QJ+2", "event+5+VR_QJ+2+1300+2500", "event+6+VR_QJ+2+2500", "event+7+VR_QJ+2+True" },
+            run.JavaLog().Split('\n').Where(l => System.Text.RegularExpressions.Regex.IsMatch(l, "^event\\+[4-7]\\+")).ToArray());
     }
 
     [Fact]
