@@ -105,11 +105,9 @@ public class UIItem : MonoBehaviour
             if (movieInfo.type == "live_360")
             {
                 DateTime now = DateTime.Now;
-                if (now >= movieInfo.startDateTime && now <= movieInfo.endDateTime)
-                {
-                    GameObject vipTip = gameObject.transform.Find("VideoType").gameObject;
-                    vipTip.SetActive(true);
-                }
+                GameObject vipTip = gameObject.transform.Find("VideoType").gameObject;
+                vipTip.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("Texture/NewMenu/label_live");
+                vipTip.SetActive(now >= movieInfo.startDateTime && now <= movieInfo.endDateTime);
                 if (now <= movieInfo.endDateTime)
                 {
                     // Re-checks every minute until the show has ended.

@@ -191,26 +191,30 @@ public class BrowseTests
     public void TileCornerLabelsLiveTimesAndPlayOnlyWithoutMediaPage()
     {
         string[] s = Steps(new AppRun().Run("Main", "look " + M + "TJPage/Item3", "show " + M + "TJPage", "away " + M + "TJPage/Item3",
-            Tab(2), "show " + M + "HorizPage/Item6", Tab(1), "show " + M + "TJPage", Tab(4),
+            Tab(2), "gaze " + M + "SortMenu/Item2", "show " + M + "HorizPage/Item6", Tab(1), "show " + M + "TJPage", Tab(4),
             "look " + M + "HorizPage/Item1", "show " + M + "HorizPage/Item1", "away " + M + "HorizPage/Item1",
-            "look " + M + "HorizPage/Item3", "show " + M + "HorizPage/Item3", "away " + M + "HorizPage/Item3", "show " + M + "HorizPage/Item3",
+            "look " + M + "HorizPage/Item3", "show " + M + "HorizPage/Item3", "away " + M + "HorizPage/Item3", "show " + M + "HorizPage",
             Tab(5), "look " + M + "HorizPage/Item4", "show " + M + "HorizPage/Item4"));
 
         // Recommended: VIP, live (on air while gazed); later 3D and 360; another tab shows no type label.
         Shown(s[2], "VideoType [Texture/NewMenu/VIP_poster]");
         Shown(s[2], "VideoType [Texture/NewMenu/label_onlive]");
-        NotShown(s[5], "VideoType");
-        Shown(s[7], "VideoType [Texture/NewMenu/label_3D]");
-        Shown(s[7], "VideoType [Texture/NewMenu/label_360]");
+        NotShown(s[6], "VideoType");
+        Shown(s[8], "VideoType [Texture/NewMenu/label_3D]");
+        Shown(s[8], "VideoType [Texture/NewMenu/label_360]");
         // Live shows outside their times: a tip and no buttons, hidden when the gaze leaves.
         string start = DateTime.Today.AddDays(3).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
-        Shown(s[10], "Text \"开播时间：" + start + " 00:00\"");
-        NotShown(s[10], "PlayButton");
-        Shown(s[13], "Text \"已结束\"");
-        NotShown(s[13], "DetailButton");
-        NotShown(s[15], "TipImage");
+        Shown(s[11], "Text \"开播时间：" + start + " 00:00\"");
+        NotShown(s[11], "PlayButton");
+        Shown(s[14], "Text \"已结束\"");
+        NotShown(s[14], "DetailButton");
+        NotShown(s[16], "TipImage");
+        // The third tile showed a VIP item of 全景's 最热 sort: the show on air is labelled live, the
+        // ended one not at all.
+        Assert.Contains("Title \"星空音乐节现场\"\n    VideoType [Texture/NewMenu/label_live]\n  Item3\n", s[16].Replace("\r", ""));
+        Assert.EndsWith("Title \"城市马拉松直播\"", s[16].Replace("\r", "").TrimEnd());
         // No media page: the play button only.
-        Shown(s[18], "PlayButton");
-        NotShown(s[18], "DetailButton");
+        Shown(s[19], "PlayButton");
+        NotShown(s[19], "DetailButton");
     }
 }
