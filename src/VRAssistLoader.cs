@@ -89,7 +89,7 @@ public class VRAssistLoader : TabInfoUtil {
     }
 
     /// <summary>
-    /// A failed request leaves AssistAlive unchanged; rc other than 1 sets it false.
+    /// A failed request leaves AssistAlive unchanged; rc other than 1 or an empty server list sets it false.
     /// </summary>
     public void checkVRAssistStatus(WWW www)
     {   
@@ -128,6 +128,10 @@ public class VRAssistLoader : TabInfoUtil {
                       
                     }
                     
+                }
+                else
+                {
+                    GlobalVRAssist.getInstance().AssistAlive = false;
                 }
                 Debug.Log("refresh serverInfo count: " + serverArr.Count + " " + SystemConfig.LocalURLHost + " " + GlobalVRAssist.getInstance().HostName + " " + GlobalVRAssist.getInstance().AssistAlive);
             }

@@ -100,8 +100,8 @@ namespace MediaServer
             JsonArray servers = new JsonArray();
             if (assistOnline)
                 servers.Add(new JsonObject { ["ip"] = "127.0.0.1", ["port"] = assistPort, ["hostname"] = hostname });
-            // rc 1: servers found; 0: none (the app takes any other rc as "no PC")
-            Reply(ctx, 200, Catalog.Text(new JsonObject { ["rc"] = servers.Count > 0 ? 1 : 0, ["server"] = servers }), "");
+            // rc 1 with the servers found, none when the PC is away
+            Reply(ctx, 200, Catalog.Text(new JsonObject { ["rc"] = 1, ["server"] = servers }), "");
         }
 
         // catalogue answers; "{host}" in them becomes the base URL ("" for the assist: relative URLs)
