@@ -22,7 +22,7 @@ public class UriUtil
 			string _tem = uri.Substring (uri.IndexOf ('?') + 1);
 			string[] _arr = _tem.Split ('&');
 			foreach (string s in _arr) {
-				if (s.Contains(param)) {
+				if (s.Split ('=')[0] == param) {
 					_value = s.Substring (s.IndexOf ('=') + 1);
 					break;
 				}
@@ -41,7 +41,7 @@ public class UriUtil
 	/// <param name="newValue">New value.</param>
 	public static string replaceValueByParam(string uri, string param, string newValue)
 	{
-		// Every pair containing param is rewritten, and the rest are copied unchanged. Example:
+		// Every pair whose key is param is rewritten, and the rest are copied unchanged. Example:
 		// "p?x=1&y=2", "y", "5" gives "p?x=1&y=5".
 		string _newUri = string.Empty;
 		if (uri.Contains(param)) {
@@ -57,7 +57,7 @@ public class UriUtil
 				} 
 				_index++;
 
-				if (s.Contains(param)) {
+				if (s.Split ('=')[0] == param) {
 					_newUri += s.Substring (0, s.IndexOf ('=') + 1) + newValue;
 				} else {
 					_newUri += s;

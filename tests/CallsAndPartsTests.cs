@@ -55,9 +55,9 @@ public class CallsAndPartsTests
     [Fact]
     public void UriParamsReadAndRewritten()
     {
-        Assert.Equal("2", UriUtil.getValueByParam("a?x=1&y=2", "y"));
+        Assert.Equal("2", UriUtil.getValueByParam("a?xy=1&y=2", "y"));
         Assert.Equal("", UriUtil.getValueByParam("a?x=1&y=2", "z"));
-        Assert.Equal("p?x=1&y=5&w=3", UriUtil.replaceValueByParam("p?x=1&y=2&w=3", "y", "5"));
+        Assert.Equal("p?xy=1&y=5&w=y", UriUtil.replaceValueByParam("p?xy=1&y=2&w=y", "y", "5"));
         Assert.Equal("p?x=1", UriUtil.replaceValueByParam("p?x=1", "z", "5"));
     }
 
