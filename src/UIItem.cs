@@ -35,10 +35,15 @@ public class UIItem : MonoBehaviour
     private static UnityEngine.Texture TexturePrefab;
 
     /// <summary>
-    /// Raised for every image load, so a load that finishes late for an earlier movie does not
-    /// overwrite the poster.
+    /// Raised on every init, so a load that finishes late for an earlier movie does not
+    /// overwrite the poster or the placeholder.
     /// </summary>
     private int currentCoroutineId;
+
+    /// <summary>
+    /// The poster downloaded last, freed when the next one arrives.
+    /// </summary>
+    private Texture2D loadedPic;
 
     public void init(MovieVo movieVo)
     {
@@ -52,6 +57,7 @@ public class UIItem : MonoBehaviour
 
         // The loading texture is shown until the download finishes; with no network it stays.
         bigPic.texture = TexturePrefab;
+        currentCoroutineId++;
 
         // An item with an empty name keeps the placeholder and skips the image and label setup.
         if (movieInfo.name.Length <= 0)
@@ -59,7 +65,6 @@ public class UIItem : MonoBehaviour
 
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            currentCoroutineId++;
             if (iconType == IconType.HORIZONTAL)
             {
                 StartCoroutine(loadMovieImg(movieInfo.horizontalPic, currentCoroutineId));
@@ -209,7 +214,9 @@ public class UIItem : MonoBehaviour
 
         if (String.IsNullOrEmpty(www.error) && coroutineId == currentCoroutineId)
         {
-            bigPic.texture = www.texture;
+            Destroy(loadedPic);
+            loadedPic = www.texture;
+            bigPic.texture = loadedPic;
             bigPic.texture.wrapMode = TextureWrapMode.Clamp;
         }
     }
