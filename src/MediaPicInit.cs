@@ -8,10 +8,11 @@ public class MediaPicInit : MonoBehaviour {
 
 	/// <summary>
 	/// Shows the bundled placeholder until the poster loads; if the load fails, the placeholder
-	/// stays.
+	/// stays. An earlier title's load still running is stopped.
 	/// </summary>
 	public void ReInit(string picURL){
 		bigPic.texture = Resources.Load<Texture> ("mediapage");
+		StopAllCoroutines ();
 		
 		StartCoroutine (LoadMovieImg(picURL));
 	}

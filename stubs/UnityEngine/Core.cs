@@ -327,6 +327,8 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(System.Collections.IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
+        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
+
         internal void ResetState() { awoken = started = enableSent = false; }
 
         internal void ActiveChanged(bool active)
