@@ -69,9 +69,6 @@ public class VolumeMute : SelectedUtil
 
     public override void Todo()
     {
-        // The icon is refreshed before the toggle, so it reflects the volume before the change.
-        UpdateVolumeSprite();
-
         if (VideoManagerGeter.Get().GetVolume() <= 0.001f)
         {
             UnityEngine.Debug.Log(GlobalParameter.getInstance().volumeRecord);
@@ -84,6 +81,8 @@ public class VolumeMute : SelectedUtil
             VideoManagerGeter.Get().SetVolume(0);
         }
 
+        // The icon is refreshed after the toggle, so it reflects the new volume.
+        UpdateVolumeSprite();
         voPanel.initVolumePanel();
     }
 
