@@ -13,7 +13,7 @@ public class MainGuide : MonoBehaviour {
             FileInfo f = new FileInfo(Application.persistentDataPath + "/MainGuideHlep.TXT");
             if (!f.Exists)
             {
-                f.Create();
+                f.Create().Close();
                 // Alpha 255 * 3/5 is integer math: 765 / 5 = 153, about 60% opaque black.
                 transform.GetComponent<Image>().color = new Color32(0,0,0,255 * 3/5);
                 text.gameObject.SetActive(true);

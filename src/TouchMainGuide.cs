@@ -13,7 +13,7 @@ public class TouchMainGuide : MonoBehaviour {
         FileInfo f = new FileInfo(Application.persistentDataPath + "/TouchMainGuideHelp.TXT");
             if (!f.Exists)
             {
-                f.Create();
+                f.Create().Close();
                 // Gyro devices get the image hint; others get the dimmed backdrop plus the tip.
                 if (CommuInterface.supportGyro()) {
 

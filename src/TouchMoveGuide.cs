@@ -16,7 +16,7 @@ public class TouchMoveGuide : MonoBehaviour {
 			// hint.
 			FileInfo f =new FileInfo(Application.persistentDataPath + "/TouchMainGuideHelp.TXT");
 			if(!f.Exists){
-				f.Create();
+				f.Create().Close();
 				StartCoroutine(autoHide());
 			}else{
 				gameObject.SetActive(false);

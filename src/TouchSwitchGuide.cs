@@ -12,7 +12,7 @@ public class TouchSwitchGuide : MonoBehaviour {
 				// hidden.
 				FileInfo f =new FileInfo(Application.persistentDataPath + "/TouchPlayGuideHelp.TXT");
 				if(!f.Exists){
-					f.Create();
+					f.Create().Close();
 					StartCoroutine(autoHide());
 				}else{
                     gameObject.SetActive(false);

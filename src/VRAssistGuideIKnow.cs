@@ -29,7 +29,7 @@ public class VRAssistGuideIKnow : SelectedUtil {
         FileInfo t = new FileInfo(Application.persistentDataPath + "/VRGUIDE_HELP.TXT");
         if (!t.Exists)
         {
-            t.Create();
+            t.Create().Close();
         }
         this.transform.parent.parent.parent.GetComponent<VRAssist>().reloadVRAssist();
         string param = "test";
