@@ -137,6 +137,7 @@ public class BDBFLoader : LocalMenuItem {
 					  
 		} catch(Exception e) {
 		   UnityEngine.Debug.Log(e.Message);
+		   mvList.Clear();
 		}
 		
 		if(mvList.Count>0){
