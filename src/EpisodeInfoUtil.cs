@@ -21,6 +21,7 @@ public class EpisodeInfoUtil : SelectedUtil
 		WWW www = new WWW(reqURL);
 		yield return www;
 		bool success = processEpisodeDetail(www, code, episode);			
+		www.Dispose();
 		if (success) Debug.Log("LoadEpisodeURL: code: " + code + " episode: " + episode);
 	}
 

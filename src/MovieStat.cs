@@ -27,5 +27,6 @@ public class MovieStat : MonoBehaviour {
 
         WWW www = new WWW(reqURL);
         yield return www;
+        www.Dispose();
     }
 }

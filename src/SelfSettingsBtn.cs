@@ -53,7 +53,9 @@ public class SelfSettingsBtn : MonoBehaviour
         Debug.Log("test: setting click");
         // Calls a static Java helper to open the device settings screen, so it only works on
         // Android.
-        AndroidJavaClass jc = new AndroidJavaClass("com.gardario.vrcinema.util.GoogleUnityActivityHelper");
-        jc.CallStatic("startSettingActivity");
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.gardario.vrcinema.util.GoogleUnityActivityHelper"))
+        {
+            jc.CallStatic("startSettingActivity");
+        }
     }
 }

@@ -172,5 +172,6 @@ public class UITabTrigger : SelectedUtil
             Rect rec = new Rect(0, 0, tx.width, tx.height);
             this.transform.Find("Image").GetComponent<Image>().overrideSprite = Sprite.Create(tx, rec, new Vector2(0.5f, 0.5f), 100f);
         }
+        www.Dispose();
     }
 }

@@ -220,7 +220,7 @@ namespace UnityEngine
 
     // Done when constructed: a GET, a urlencoded form POST (failing while the network is off), or a
     // read of a file:// URL or plain path. `yield return www` resumes at the next frame.
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -258,6 +258,9 @@ namespace UnityEngine
 
         public string url { get; }
         public byte[] bytes { get; private set; }
+
+        // The answer is held in managed memory only, so there is nothing to release.
+        public void Dispose() { }
         public string error { get; private set; }
 
         public string text

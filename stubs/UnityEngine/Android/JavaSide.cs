@@ -10,7 +10,7 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : System.IDisposable
     {
         internal readonly string className;
 
@@ -21,6 +21,9 @@ namespace UnityEngine
         public T CallStatic<T>(string methodName, params object[] args) { return (T)JavaSide.CallStatic(className, methodName, args); }
 
         public T GetStatic<T>(string fieldName) { return (T)JavaSide.GetStatic(className, fieldName); }
+
+        // No Java reference is held here, so there is nothing to release.
+        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
