@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static AppRun;
 
-// Browsing the catalogue in the Main scene (issue 6): tabs, paging, second and sort menus, the
+// Browsing the catalogue in the Main scene: tabs, paging, second and sort menus, the
 // recommended batches, quitting and the poster tiles, run through the host as a user does.
 public class BrowseTests
 {

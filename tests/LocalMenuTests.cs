@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using Xunit;
 using static AppRun;
 
-// Issue 8: history, favourites, local files, the PC assist and the account page, through the host.
+// History, favourites, local files, the PC assist and the account page, through the host.
 // Where a test records favourites in this process (GlobalCollectionRecord) into the run's data
 // folder, the host is the next start.
 public class LocalMenuTests

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static AppRun;
 
-// The player scenes (issue 9): playback and its controls, started with a movie's code.
+// The player scenes: playback and its controls, started with a movie's code.
 public class PlayerTests
 {
     const string C = "UICanvas/Controller/Container/", C360 = "UICanvas/Controller/Container_new/detailMenus/";
