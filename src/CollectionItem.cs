@@ -82,7 +82,7 @@ public class CollectionItem: LocalMenuItem
 
 					// The duplicate scan only runs when the tab already holds items, so a fresh
 					// tab takes every returned movie.
-					bool needCheck = (data.Count>0) ? true : false;
+					bool needCheck = data.Count>0;
 					for (int i = 0; i < categorysItems.Count; ++i)
 					{
 						MovieVo movie = JsonUtils.jsonToMovieVo(categorysItems[i], SystemConfig.CollectionCode);

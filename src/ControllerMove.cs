@@ -50,10 +50,10 @@ public class ControllerMove : MonoBehaviour
             float angle = crossHair.rotation.eulerAngles.y;
             Vector3 pos = this.transform.position;
             /* 计算场景内X、Z坐标 */
-            double x = (float)Math.Sin(Math.PI * angle / 180);
-            double z = (float)Math.Cos(Math.PI * angle / 180);
-            pos.x = (float)x * xz;
-            pos.z = (float)z * xz;
+            float x = (float)Math.Sin(Math.PI * angle / 180);
+            float z = (float)Math.Cos(Math.PI * angle / 180);
+            pos.x = x * xz;
+            pos.z = z * xz;
             transform.position = pos;
 
             // Copies the full camera rotation, including pitch and roll, so the panel faces the

@@ -46,8 +46,7 @@ public class GlobalSceneInfo
 		{
 			string fileName = Application.persistentDataPath + "/Scene_RECORD.TXT" ;
 			//打开记录文件
-			StreamReader sr = null;
-			sr = File.OpenText(fileName);
+			StreamReader sr = File.OpenText(fileName);
 			//文件读取的内容
 			string info = sr.ReadToEnd();
 			mSceneID = int.Parse(info); 
@@ -70,9 +69,9 @@ public class GlobalSceneInfo
 		// break, which int.Parse tolerates as trailing whitespace.
 		string info = string.Empty + mSceneID;
 		StreamWriter sw;
-		FileInfo t = new FileInfo(path);
+		FileInfo fileInfo = new FileInfo(path);
 		//创建一个文件写入流
-		sw = t.CreateText();
+		sw = fileInfo.CreateText();
 		sw.WriteLine(info);
 		//关闭写入流
 		sw.Close();

@@ -74,7 +74,7 @@ public class HistoryPlayInfoLoader : MonoBehaviour
 					
 					// The duplicate scan is skipped for an empty tab; otherwise a movie whose code
 					// is already present is not added again.
-					bool needCheck = (data.Count > 0) ? true : false;
+					bool needCheck = data.Count > 0;
 					for (int i = 0; i < categorysItems.Count; ++i)
 					{
 						MovieVo movie = JsonUtils.jsonToMovieVo(categorysItems[i], SystemConfig.HistoryCode);

@@ -13,7 +13,7 @@ public class PlayManager : SelectedUtil {
 	void OnEnable(){
 		// Re-reads the player state on enable because the player may have changed while the button
 		// was hidden.
-		paused = VideoManagerGeter.Get ().GetCurrentState ().ToString () == "PAUSED" ? true : false;
+		paused = VideoManagerGeter.Get ().GetCurrentState ().ToString () == "PAUSED";
 		updateTexture ();
 	}
 

@@ -25,12 +25,12 @@ public class PlayerEpisodeInfoInit : MonoBehaviour
     void initStartEpisode()
     {
         episodeItemCount = episodes.Count;
-        int currentEpisodeInfo = CurrentMovie.getInstance().EpisodeIndex;
+        int currentEpisodeIndex = CurrentMovie.getInstance().EpisodeIndex;
         // Integer division snaps to the page holding the playing episode, e.g. index 13 with 6
         // slots gives 13 / 6 * 6 = 12. An empty `episodes` list divides by zero here.
-        startEpisode = currentEpisodeInfo / episodeItemCount * episodeItemCount;
+        startEpisode = currentEpisodeIndex / episodeItemCount * episodeItemCount;
 
-        Debug.Log("startEpisode1: " + startEpisode + " " + currentEpisodeInfo);
+        Debug.Log("startEpisode1: " + startEpisode + " " + currentEpisodeIndex);
     }
 
     public void IncreaseStartEpisode()
@@ -74,7 +74,7 @@ public class PlayerEpisodeInfoInit : MonoBehaviour
 
         Debug.Log("startEpisode2: " + startEpisode);
 
-        int currentEpisodeInfo = CurrentMovie.getInstance().EpisodeIndex;
+        int currentEpisodeIndex = CurrentMovie.getInstance().EpisodeIndex;
         MovieVo movie = CurrentMovie.getInstance().CurrentMv;
 
         if (GlobalMediaInfo.getInstance().MovieDetailInfo.ContainsKey(movie.code))
@@ -82,45 +82,45 @@ public class PlayerEpisodeInfoInit : MonoBehaviour
             MovieDetail md = GlobalMediaInfo.getInstance().MovieDetailInfo[movie.code];
             for (int i = 0; i < episodeItemCount; i++)
             {
-                int tmpIndex = i + startEpisode;
+                int episodeIndex = i + startEpisode;
                 // Slots past the last available episode are hidden, so a short final page shows
                 // fewer items.
-                if (tmpIndex < md.updated)
+                if (episodeIndex < md.updated)
                 {
                     episodes[i].gameObject.SetActive(true);
                     if (md.IsVariety())
                     {
                         // Show titles longer than 10 characters are cut to 10 and given a trailing
                         // ellipsis; drama titles are shown in full.
-                        if (md.episodesInfo[tmpIndex].name.Length <= maxTitleLen)
+                        if (md.episodesInfo[episodeIndex].name.Length <= maxTitleLen)
                         {
-                            episodes[i].GetComponentInChildren<TextMeshProUGUI>().text = md.episodesInfo[tmpIndex].name;
+                            episodes[i].GetComponentInChildren<TextMeshProUGUI>().text = md.episodesInfo[episodeIndex].name;
                         }
                         else
                         {
-                            episodes[i].GetComponentInChildren<TextMeshProUGUI>().text = md.episodesInfo[tmpIndex].name.Substring(0, maxTitleLen) + ". . .";
+                            episodes[i].GetComponentInChildren<TextMeshProUGUI>().text = md.episodesInfo[episodeIndex].name.Substring(0, maxTitleLen) + ". . .";
                         }
                     }
                     else
                     {
-                        episodes[i].GetComponentInChildren<TextMeshProUGUI>().text = md.episodesInfo[tmpIndex].name;
+                        episodes[i].GetComponentInChildren<TextMeshProUGUI>().text = md.episodesInfo[episodeIndex].name;
                     }
                     // The slot remembers its absolute episode index so a later selection plays the
                     // right episode.
-                    episodes[i].GetComponentInChildren<PlayerEpisodeItem>().Episode = tmpIndex;
+                    episodes[i].GetComponentInChildren<PlayerEpisodeItem>().Episode = episodeIndex;
                     GameObject textChild = episodes[i].Find("TextMeshPro Text").gameObject;
 
-                    Color32 tmpColor;
-                    tmpColor.r = (byte)(255);
-                    tmpColor.g = (byte)(255);
-                    tmpColor.b = (byte)(255);
-                    tmpColor.a = (byte)(153); ;
+                    Color32 textColor;
+                    textColor.r = 255;
+                    textColor.g = 255;
+                    textColor.b = 255;
+                    textColor.a = 153;
 
                     // The playing episode gets full alpha and the chosen sprite; the others are
                     // drawn at alpha 153 of 255.
-                    if (tmpIndex == currentEpisodeInfo)
+                    if (episodeIndex == currentEpisodeIndex)
                     {
-                        tmpColor.a = (byte)(255);
+                        textColor.a = 255;
                         if (md.IsVariety())
                         {
                             episodes[i].GetComponent<Image>().overrideSprite = (Sprite)Resources.Load("Texture/NewPlay/episode/show_chosen", typeof(Sprite));
@@ -132,7 +132,7 @@ public class PlayerEpisodeInfoInit : MonoBehaviour
                     }
                     else
                     {
-                        tmpColor.a = (byte)(153);
+                        textColor.a = 153;
                         if (md.IsVariety())
                         {
                             episodes[i].GetComponent<Image>().overrideSprite = (Sprite)Resources.Load("Texture/NewPlay/episode/show_unchosen", typeof(Sprite));
@@ -143,7 +143,7 @@ public class PlayerEpisodeInfoInit : MonoBehaviour
                         }
                     }
 
-                    textChild.GetComponent<TextMeshProUGUI>().color = tmpColor;
+                    textChild.GetComponent<TextMeshProUGUI>().color = textColor;
                 }
                 else
                 {

@@ -31,12 +31,12 @@ public class PlayerEpisodeItem : MediaPlayUtil {
         if (OnTargetPrepare())
         {
             GameObject textChild = transform.Find("TextMeshPro Text").gameObject;
-            Color32 tmpColor;
-            tmpColor.r = (byte)(28);
-            tmpColor.g = (byte)(188);
-            tmpColor.b = (byte)(255);
-            tmpColor.a = (byte)(153);
-            textChild.GetComponent<TextMeshProUGUI>().color = tmpColor;
+            Color32 textColor;
+            textColor.r = 28;
+            textColor.g = 188;
+            textColor.b = 255;
+            textColor.a = 153;
+            textChild.GetComponent<TextMeshProUGUI>().color = textColor;
             // Detail info is requested as soon as the gaze lands, ahead of the selection
             // completing.
             prepareDetailInfo(CurrentMovie.getInstance().CurrentMv.code, episode, CurrentMovie.getInstance().isEpisode());
@@ -51,12 +51,12 @@ public class PlayerEpisodeItem : MediaPlayUtil {
         if (episode != CurrentMovie.getInstance().EpisodeIndex)
         {
             GameObject textChild = transform.Find("TextMeshPro Text").gameObject;
-            Color32 tmpColor;
-            tmpColor.r = (byte)(255);
-            tmpColor.g = (byte)(255);
-            tmpColor.b = (byte)(255);
-            tmpColor.a = (byte)(153);
-            textChild.GetComponent<TextMeshProUGUI>().color = tmpColor;
+            Color32 textColor;
+            textColor.r = 255;
+            textColor.g = 255;
+            textColor.b = 255;
+            textColor.a = 153;
+            textChild.GetComponent<TextMeshProUGUI>().color = textColor;
         }
 
         base.OutTarget();

@@ -8,7 +8,7 @@ using System;
 public class PositionRefresh : MonoBehaviour
 {
     public float offsetLeftRight;
-    public float offsetTopBottom = 0-20;
+    public float offsetTopBottom = -20;
     public float thresholdLeftRight;
 
     private bool updated = false;
@@ -73,11 +73,11 @@ public class PositionRefresh : MonoBehaviour
             var y = mEulerY + offsetLeftRight;
             var v3Pos = this.transform.position;
             // Yaw 90 degrees gives sin 1 and cos 0, placing the object at x = radius, z = 0.
-            double xPos = (float)Math.Sin(Math.PI * y / 180);
-            double zPos = (float)Math.Cos(Math.PI * y / 180);
+            float xPos = (float)Math.Sin(Math.PI * y / 180);
+            float zPos = (float)Math.Cos(Math.PI * y / 180);
 
-            v3Pos.x = ((float)xPos) * xz;
-            v3Pos.z = ((float)zPos) * xz;
+            v3Pos.x = xPos * xz;
+            v3Pos.z = zPos * xz;
 
             this.transform.position = v3Pos;
 

@@ -64,9 +64,8 @@ public class VideoTypeTrigger : SelectedUtil
         parent.SetSelectedIndex(index);
         transform.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("Texture/NewPlay/qxd/bg_chosen");
 
-        string action = "";
         // Built before resetVideoType, so it records the old type first and the new type second.
-        action = string.Format("{0}+{1}", CurrentMovie.getInstance().CurrentMv.type, SystemConfig.getVideoTypeByIndex(index));
+        string action = string.Format("{0}+{1}", CurrentMovie.getInstance().CurrentMv.type, SystemConfig.getVideoTypeByIndex(index));
         EventReporter.reportOnAssistEventWithParam(EventReporter.AssistEvent.CHANGEVIDEOTYPE, action);
 
         CurrentMovie.getInstance().resetVideoType(SystemConfig.getVideoTypeByIndex(index));

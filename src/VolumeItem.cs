@@ -79,7 +79,7 @@ public class VolumeItem : SelectedUtil {
             }
             else if (SystemConfig.VRDevice.XiaoMi == SystemConfig.CurrentVRDevice)
             {
-                mainCamera = GameObject.Find("VRCameraMain 1").transform.FindChild("MiCamera").FindChild("CenterEye"); ;
+                mainCamera = GameObject.Find("VRCameraMain 1").transform.FindChild("MiCamera").FindChild("CenterEye");
             }
             else if (SystemConfig.VRDevice.Deepoon == SystemConfig.CurrentVRDevice)
             {
