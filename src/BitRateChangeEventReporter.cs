@@ -13,15 +13,11 @@ public class BitRateChangeEventReporter
 
     }
 
-    /// <summary>
-    /// The literal 8 is the numeric value of EventReporter.EventType.PLAYERCHANGEPLAYRATE, so
-    /// reordering that enum changes the meaning of this record.
-    /// </summary>
     public static void changeBitRate(string videoType, int preBitRate, int currentBitRate)
     {
         // The line is "event+8+type+pre+current"; a '+' inside videoType cannot be told apart from
         // a separator.
-        string myInfo = string.Format("{0}+{1}+{2}+{3}+{4}", EventReporter.EVENTLABEL, 8, videoType, preBitRate, currentBitRate);
+        string myInfo = string.Format("{0}+{1}+{2}+{3}+{4}", EventReporter.EVENTLABEL, (int)EventReporter.EventType.PLAYERCHANGEPLAYRATE, videoType, preBitRate, currentBitRate);
         CommuInterface.RecordLog(myInfo);
     }
 }

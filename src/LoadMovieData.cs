@@ -73,7 +73,7 @@ public class LoadMovieData : TabInfoUtil
 
         TabInfo tabInfo = GlobalMediaInfo.getInstance().GetTabInfo(GlobalMediaInfo.getInstance().CurrentTabId);
         // Fetches the next page once the view is within 4 pages of the last displayable page and
-        // the server has more, e.g. 48 items with PAGESIZE 12 asks for page 5.
+        // the server has more, e.g. 200 items with PAGESIZE 100 asks for page 3.
         if (tabInfo.displayIndex + 4 >= tabInfo.displayablePage
             && tabInfo.data.Count < tabInfo.totalCount)
         {
@@ -223,9 +223,9 @@ public class LoadMovieData : TabInfoUtil
 
 				//缓存界面数据;
 				JsonUtils.SerializeMediaInfo(categoryCode, tabinfo);
-				// Images are loaded for at most the last 100 items, e.g. 130 items start at index
+				// Images are loaded for at most the last page's items, e.g. 130 items start at index
 				// 30.
-				int imageStartIndex = tabinfo.data.Count - 100;
+				int imageStartIndex = tabinfo.data.Count - SystemConfig.PAGESIZE;
 				if(imageStartIndex < 0) imageStartIndex = 0;
 				StartCoroutine (ImageLoader.getInstance ().ImageLoad (GlobalMediaInfo.getInstance ().GetTabInfo (categoryCode).data, tabinfo.pageTemplate, imageStartIndex, tabinfo.data.Count));
 			}

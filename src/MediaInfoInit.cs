@@ -317,7 +317,7 @@ public class MediaInfoInit : MonoBehaviour {
 	/// retry items replace the loading indicator.
 	/// </summary>
 	IEnumerator LoadItemDetail(string code){
-		string reqURL = SystemConfig.ItemDetailURL + "?code=" + code + "&version=0.9.14.0";
+		string reqURL = SystemConfig.ItemDetailURL + "?code=" + code + "&version=" + VersionChecker.curVersion;
 		WWW www = new WWW (reqURL);
 		yield return www;
             

@@ -185,9 +185,9 @@ public class TabInfoUtil : MonoBehaviour
             JsonData body = jd["body"];
             TabInfo tabInfo = GlobalMediaInfo.getInstance().GetTabInfo(categoryCode);
             // Drops a page whose start index is already covered by data, so a repeated or late
-            // response adds no duplicates. Example: with PAGESIZE 8 and 16 items held, pageIndex 2
-            // gives 8 < 16 and is ignored, while pageIndex 3 gives 16, which is not greater than
-            // 16, so it is added.
+            // response adds no duplicates. Example: with PAGESIZE 100 and 200 items held, pageIndex 2
+            // gives 100 < 200 and is ignored, while pageIndex 3 gives 200, which is not greater than
+            // 200, so it is added.
             if (!isAssist && tabInfo.data.Count > (((int)body["pageIndex"]) - 1) * SystemConfig.PAGESIZE)
             {
                 return;
@@ -244,7 +244,7 @@ public class TabInfoUtil : MonoBehaviour
             }
             tabInfo.totalCount = (int)body["totalCount"];
             int pageitem = SystemConfig.getPageItemSize(tabInfo.pageTemplate);
-            // Ceiling division. Example: 17 items with 8 per page give (17 + 7) / 8 = 3 pages.
+            // Ceiling division. Example: 17 items with 6 per page give (17 + 5) / 6 = 3 pages.
             tabInfo.totalPage = (tabInfo.totalCount + pageitem - 1) / pageitem;
             // displayablePage counts only the pages already loaded, while totalPage counts the
             // pages reported by the server.

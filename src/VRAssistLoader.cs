@@ -32,7 +32,7 @@ public class VRAssistLoader : TabInfoUtil {
 
     // Use this for initialization
     void Start () {
-        tabCode = "VR_BDZQ";
+        tabCode = SystemConfig.VRASSISTCode;
         uiMgr = GameObject.Find("UIMgr").GetComponent<SelectMovieUIMgr>();
         
 	}
@@ -150,7 +150,7 @@ public class VRAssistLoader : TabInfoUtil {
 
     IEnumerator loadLocalTabCodeInfo()
     {
-        string reqURL = SystemConfig.LocalURLHost + SystemConfig.LocalCategory + "?version=0.9.14.0";
+        string reqURL = SystemConfig.LocalURLHost + SystemConfig.LocalCategory + "?version=" + VersionChecker.curVersion;
         WWW www = new WWW(reqURL);
         yield return www;
         processCategory(www, false);
@@ -165,7 +165,7 @@ public class VRAssistLoader : TabInfoUtil {
 
     IEnumerator loadLocalData(string tabId)
     {
-        string reqURL = SystemConfig.LocalURLHost + SystemConfig.LocalCategoryItem + "&categoryCode=" + tabId + "&pageIndex=" + 1 + "&version=0.9.14.0";
+        string reqURL = SystemConfig.LocalURLHost + SystemConfig.LocalCategoryItem + "&categoryCode=" + tabId + "&pageIndex=" + 1 + "&version=" + VersionChecker.curVersion;
         WWW www = new WWW(reqURL);
         yield return www;
 
