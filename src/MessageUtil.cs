@@ -5,9 +5,6 @@ using TMPro;
 public class MessageUtil : MonoBehaviour {
 
 	private TextMeshProUGUI messageText;
-	/// <summary>
-	/// Unused in the shown code.
-	/// </summary>
 	private Vector3 oldPos = new Vector3(0,-270,0);
 
 	private TextMeshProUGUI GetMessageLabel(){

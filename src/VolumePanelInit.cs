@@ -13,7 +13,7 @@ public class VolumePanelInit : MonoBehaviour {
 
     private IEnumerator delayInit()
     {
-        // Delayed, most likely so the player's volume is set before it is read.
+        // Delayed so the player's volume is set before it is read.
         yield return new WaitForSeconds(0.8f);
         initVolumePanel();
     }

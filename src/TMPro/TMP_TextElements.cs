@@ -7,9 +7,6 @@ namespace TMPro
 {
     #region Enums
 
-    /// <summary>
-    /// The default value is Overflow, the first member.
-    /// </summary>
     public enum TextOverflowModes { Overflow, Ellipsis, Masking, Truncate, ScrollRect, Page }
 
     /// <summary>
@@ -32,9 +29,6 @@ namespace TMPro
 
     public enum TextureMappingOptions { Character, Line, Paragraph, MatchAspect }
 
-    /// <summary>
-    /// The default value is Normal.
-    /// </summary>
     public enum VertexSortingOrder { Normal, Reverse, Depth }
 
     public enum MaskingOffsetMode { Percentage, Pixel }
@@ -43,25 +37,16 @@ namespace TMPro
 
     public enum Compute_DistanceTransform_EventTypes { Processing, Completed }
 
-    /// <summary>
-    /// The default value is MaskOff.
-    /// </summary>
     public enum MaskingTypes { MaskOff, MaskHard, MaskSoft }
 
     public enum TMP_TextElementType
     { 
-        /// <summary>
-        /// The default value is Character.
-        /// </summary>
         Character,
         Sprite
     }
     #endregion
 
     #region Interfaces
-    /// <summary>
-    /// This is internal, so it is visible only inside this assembly.
-    /// </summary>
     internal interface ITweenValue
     {
         void TweenValue(float floatPercentage);
