@@ -57,7 +57,7 @@ public class ControlMenu : SelectedUtil
     public void OutTarget()
     {
         // A tab whose panel is already open keeps its full-opacity label when gaze leaves.
-        if (!changeBtn())
+        if (!isPanelOpen())
         {
             GameObject go = transform.Find("TextMeshPro Text").gameObject;
             Color c = go.GetComponent<TextMeshProUGUI>().color;
@@ -111,7 +111,7 @@ public class ControlMenu : SelectedUtil
     /// <summary>
     /// True when this tab's own panel is currently open, i.e. this tab is the selected one.
     /// </summary>
-    private bool changeBtn()
+    private bool isPanelOpen()
     {
         if (menuType == MenuType.VOLUMEMENU)
         {

@@ -8,8 +8,8 @@ using System;
 public class ControllerMove : MonoBehaviour
 {
     Transform more;
-    bool updated;
-    Transform crossHair;
+    bool moreShown;
+    Transform mainCamera;
     float xz;
 
     // Use this for initialization
@@ -26,28 +26,28 @@ public class ControllerMove : MonoBehaviour
     {
         if (more.gameObject.activeInHierarchy)
         {
-            updated = true;
+            moreShown = true;
         }
         else {
-            updated = false;
+            moreShown = false;
         }
     }
 
     void LateUpdate()
     {
-        if (updated)
+        if (moreShown)
         {
             return;
         }
 
-        if (crossHair == null)
+        if (mainCamera == null)
         {
-            crossHair = GameObject.Find("VRCameraMain 1").transform.FindChild("GVR").FindChild("MainCamera");
+            mainCamera = GameObject.Find("VRCameraMain 1").transform.FindChild("GVR").FindChild("MainCamera");
         }
 
-        if (crossHair != null)
+        if (mainCamera != null)
         {
-            float angle = crossHair.rotation.eulerAngles.y;
+            float angle = mainCamera.rotation.eulerAngles.y;
             Vector3 pos = this.transform.position;
             /* 计算场景内X、Z坐标 */
             float x = (float)Math.Sin(Math.PI * angle / 180);
@@ -58,7 +58,7 @@ public class ControllerMove : MonoBehaviour
 
             // Copies the full camera rotation, including pitch and roll, so the panel faces the
             // viewer.
-            Vector3 vector = crossHair.rotation.eulerAngles;
+            Vector3 vector = mainCamera.rotation.eulerAngles;
             Quaternion rotation = this.transform.rotation;
             rotation.eulerAngles = vector;
             this.transform.rotation = rotation;

@@ -39,9 +39,9 @@ public class LockAngle : SelectedUtil {
 
 		// The stored file holds "0" for far and anything else for near; a missing or empty file
 		// keeps the current value.
-		string isLock = FileUtils.LoadFileForPlayRate(Application.persistentDataPath+"/LOCK_TYPE.TXT");
-		if(isLock!=null && isLock!=string.Empty){
-			if(isLock == "0"){
+		string savedLockType = FileUtils.LoadFileForPlayRate(Application.persistentDataPath+"/LOCK_TYPE.TXT");
+		if(savedLockType!=null && savedLockType!=string.Empty){
+			if(savedLockType == "0"){
 				lockType = FARNEAR.FARLOCK;
 			}else{
 				lockType = FARNEAR.NEARLOCK;

@@ -270,7 +270,7 @@ public class MediaInfoInit : MonoBehaviour {
 		int idx = 0;
 		foreach (Image star in stars) {
 			string starName = string.Empty;
-			if (countRate >= (idx + 1) * 1) {
+			if (countRate >= (idx + 1)) {
 				starName = "star_red";
 			} else if (countRate >= idx + 0.5f) {
 				starName = "star_half";
@@ -332,8 +332,8 @@ public class MediaInfoInit : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Removes the highlight from the currently selected quality, presumably before SelectedIndex
-	/// changes.
+	/// Removes the highlight from the currently selected quality; BitRateItem calls it before it
+	/// changes SelectedIndex.
 	/// </summary>
 	public void changeSelectedSprite(){
 		bitrates [CurrentMovie.getInstance ().SelectedIndex].overrideSprite = Resources.Load<Sprite> ("Texture/NewMedia/bg_normal");

@@ -64,9 +64,9 @@ public class MediaPlayUtil : EpisodeInfoUtil
 
 	protected bool couldPlay()
 	{
-		string currentTabId = GlobalMediaInfo.getInstance().GetPCode(GlobalMediaInfo.getInstance().CurrentTabId);
+		string pcode = GlobalMediaInfo.getInstance().GetPCode(GlobalMediaInfo.getInstance().CurrentTabId);
 		// Only the BDBF tab can play without a network connection.
-		if (currentTabId != SystemConfig.BDBFCode)
+		if (pcode != SystemConfig.BDBFCode)
 		{
 			if (Application.internetReachability == NetworkReachability.NotReachable) {
 				AlertTips.netBrokenTips();

@@ -46,9 +46,9 @@ public class PlayRecorder {
 		tabInfo.displayIndex=1;
 		tabInfo.totalCount = listHistoryMain.Count;
 		tabInfo.pageTemplate = GlobalMediaInfo.getInstance ().GetTabPage (SystemConfig.HistoryCode);
-		int size_ = SystemConfig.getPageItemSize (tabInfo.pageTemplate);
+		int pageSize = SystemConfig.getPageItemSize (tabInfo.pageTemplate);
 		// Ceiling division; for example 13 items with 6 per page give 3 pages.
-		tabInfo.totalPage = (tabInfo.totalCount + size_ - 1) / size_;
+		tabInfo.totalPage = (tabInfo.totalCount + pageSize - 1) / pageSize;
 		JsonUtils.SerializeMediaInfo (SystemConfig.HistoryCode, tabInfo);
 	}
 }

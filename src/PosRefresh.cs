@@ -70,16 +70,16 @@ public class PosRefresh : MonoBehaviour
         if (crossHair != null)
         {
             float newY = crossHair.rotation.eulerAngles.y;
-            Vector3 tmp = transform.position;
+            Vector3 pos = transform.position;
 
             // Places the panel on a circle of radius `xz` in the reticle's yaw direction. With yaw
             // 90 and radius 2, it lands at x = 2, z = 0.
             float xValue = (float)Math.Sin(Math.PI * newY / 180);
             float zValue = (float)Math.Cos(Math.PI * newY / 180);
 
-            tmp.x = xValue * xz;
-            tmp.z = zValue * xz;
-            transform.position = tmp;
+            pos.x = xValue * xz;
+            pos.z = zValue * xz;
+            transform.position = pos;
 
 
             Vector3 euler = crossHair.rotation.eulerAngles;

@@ -7,14 +7,14 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class QRCodeInfoChecker : MonoBehaviour {
 
-    private float interval;
+    private float elapsed;
 
 	void Update () 
     {
-        interval += Time.deltaTime;
-        if (interval > 1.0f)
+        elapsed += Time.deltaTime;
+        if (elapsed > 1.0f)
         {
-            interval = 0f;
+            elapsed = 0f;
             if (QRCodeInfoUtil.isInVRMode())
             {
                 QRCodeInfoUtil.getQRCodeInfo();

@@ -31,15 +31,15 @@ public class QuitApp : SelectedUtil
 
     public override bool OnTargetPrepare()
     {
-        bool flag = true;
+        bool allowed = true;
         // Gazing does nothing while the confirm panel is already open on the recommended tab, so
         // the countdown cannot be started twice.
         if (GlobalMediaInfo.getInstance().CurrentTabId == SystemConfig.TJCode && quitAppTransform.gameObject.activeSelf)
         {
-            flag = false;
+            allowed = false;
         }
 
-        return flag;
+        return allowed;
     }
 
     override public void Todo()

@@ -21,19 +21,19 @@ public class QuitPlayConfirm : SelectedUtil
     {
         if (SceneManager.GetActiveScene().name == "360MoviePlay")
         {
-            RectTransform transform = GetComponent<RectTransform>();
+            RectTransform rectTransform = GetComponent<RectTransform>();
 
-            Vector3 newPos = transform.anchoredPosition3D;
+            Vector3 newPos = rectTransform.anchoredPosition3D;
             newPos.y = -85f;
             newPos.z = -85f;
             GetComponent<RectTransform>().anchoredPosition3D = newPos;
 
-            Quaternion newRot = transform.localRotation;
+            Quaternion newRot = rectTransform.localRotation;
             Vector3 euler = newRot.eulerAngles;
             euler.x = -45f;
             newRot.eulerAngles = euler;
 
-            transform.localRotation = newRot;
+            rectTransform.localRotation = newRot;
         }
     }
 

@@ -73,7 +73,7 @@ public class QxdItem : SelectedUtil {
 
         // The old rate is read before `SelectedIndex` changes, so the report has both the old and
         // new values.
-        int oldIndex = CurrentMovie.getInstance().getPlayRate();
+        int oldRate = CurrentMovie.getInstance().getPlayRate();
 
 		CurrentMovie.getInstance().SelectedIndex = bitRateIndex;
 		// Reloads the stream at the new rate; the play/pause button is then re-synced to the
@@ -86,7 +86,7 @@ public class QxdItem : SelectedUtil {
 		}
         CurrentMovie.getInstance().recordGlobalPlayRate();
 
-        BitRateChangeEventReporter.changeBitRate(CurrentMovie.getInstance().CurrentMv.type, oldIndex, CurrentMovie.getInstance().getPlayRate());
+        BitRateChangeEventReporter.changeBitRate(CurrentMovie.getInstance().CurrentMv.type, oldRate, CurrentMovie.getInstance().getPlayRate());
     }
 
 

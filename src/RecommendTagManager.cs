@@ -12,26 +12,26 @@ public class RecommendTagManager : MonoBehaviour {
 		MovieVo mv = CurrentMovie.getInstance ().CurrentMv;
 		MovieDetail detailInfo = GlobalMediaInfo.getInstance ().MovieDetailInfo [mv.code];
 		int totalCount = detailInfo.recommendTags.Count;
-		int start = 0;
+		int tagIndex = 0;
 		// Any tab slot beyond the number of tags is hidden. Tags beyond the number of slots get no
 		// tab.
 		foreach (Image menu in this.menuItems) {
-			if (start < totalCount) {
+			if (tagIndex < totalCount) {
 				menu.gameObject.SetActive (true);
 				// The first tag is marked as selected, matching the index that RecommendManager
 				// loads first.
-				if (start == 0) {
-					this.menuItemIndex = start;
+				if (tagIndex == 0) {
+					this.menuItemIndex = tagIndex;
 					menu.GetComponent<Image> ().color = Constant.selectedColor;
 					menu.transform.FindChild("TextMeshPro Text").GetComponent<TextMeshProUGUI>().color=Constant.selectedTextColor;
 				} else {
 					menu.GetComponent<Image> ().color = Constant.normalColor;
 					menu.transform.FindChild("TextMeshPro Text").GetComponent<TextMeshProUGUI>().color=Constant.normalTextColor;
 				}
-				menu.transform.GetComponent<RecommendTagItem> ().TagDesc =detailInfo.recommendTags[start];
-				menu.transform.GetComponent<RecommendTagItem> ().MenuIndex = start;
-				menu.transform.FindChild("TextMeshPro Text").GetComponent<TextMeshProUGUI>().text=detailInfo.recommendTags[start];
-				start++;
+				menu.transform.GetComponent<RecommendTagItem> ().TagDesc =detailInfo.recommendTags[tagIndex];
+				menu.transform.GetComponent<RecommendTagItem> ().MenuIndex = tagIndex;
+				menu.transform.FindChild("TextMeshPro Text").GetComponent<TextMeshProUGUI>().text=detailInfo.recommendTags[tagIndex];
+				tagIndex++;
 			} else {
 				menu.gameObject.SetActive (false);
 			}

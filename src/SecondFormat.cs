@@ -4,10 +4,10 @@ public class SecondFormat {
 	public SecondFormat () {
 
 	}
-	public static string format(int totalSecond){
+	public static string format(int milliseconds){
 		// Input is milliseconds and the remainder is dropped, so 3723999 becomes 3723 s and prints
 		// "01:02:03".
-		totalSecond = totalSecond / 1000;
+		int totalSecond = milliseconds / 1000;
 
 		int hour = totalSecond /3600;
 		totalSecond = totalSecond % 3600;
@@ -17,9 +17,7 @@ public class SecondFormat {
 
 		int second = totalSecond % 60;
 
-		string s_time = timeFormat (hour) + ":" + timeFormat (min) + ":" + timeFormat (second);
-
-		return s_time;
+		return timeFormat (hour) + ":" + timeFormat (min) + ":" + timeFormat (second);
 	}
 
 	private static string timeFormat(int time_int){

@@ -410,10 +410,10 @@ public class SelectMovieUIMgr : MonoBehaviour
     private void initPageItems(TabInfo currentTabInfo)
     {
         List<UIItem> items = currentFrame.GetComponent<UIPage>().getItems();
-        int pageCount = items.Count;
+        int pageSize = items.Count;
 
-        int displayBegin = (currentTabInfo.displayIndex - 1) * pageCount;
-        int displayEnd = displayBegin + pageCount;
+        int displayBegin = (currentTabInfo.displayIndex - 1) * pageSize;
+        int displayEnd = displayBegin + pageSize;
         if (displayEnd > currentTabInfo.totalCount)
         {
             displayEnd = currentTabInfo.totalCount;
@@ -452,9 +452,9 @@ public class SelectMovieUIMgr : MonoBehaviour
     {
         int count = GlobalMediaInfo.getInstance().EnterTJCount;
         List<UIItem> items = currentFrame.GetComponent<UIPage>().getItems();
-        int pageCount = items.Count;
+        int pageSize = items.Count;
 
-        int displayBegin = (count - 1) * pageCount;
+        int displayBegin = (count - 1) * pageSize;
         int all = currentTabInfo.data.Count;
         if (all > 0)
         {

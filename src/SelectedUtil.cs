@@ -20,8 +20,7 @@ public abstract class SelectedUtil : MonoBehaviour {
 
 	public void OnTarget () {
 
-		bool isDerailView = this.OnTargetPrepare ();
-		if (isDerailView) {
+		if (this.OnTargetPrepare ()) {
 			selected = true;
 		}
 	}

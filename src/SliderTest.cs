@@ -31,7 +31,6 @@ public class SliderTest : SelectedUtil {
 
         GetReticle().fillAmount = 0;
         Debug.Log("todo in slider test");
-        GetReticle().fillAmount = 0;
         selected = true;
     }
 
@@ -53,10 +52,9 @@ public class SliderTest : SelectedUtil {
 
             if (hitInfo.transform.gameObject.name == "sliderVideoSeekBar")
             {
-                // Despite its name, this holds the full width. Adding 0.5 maps a centred local x
-                // of plus or minus half the width onto 0..1.
-                float halfWidth = hitInfo.transform.gameObject.GetComponent<RectTransform>().sizeDelta.x;
-                curSliderValue = ((localPos.x / halfWidth) + 0.5f);
+                // Adding 0.5 maps a centred local x of plus or minus half the width onto 0..1.
+                float width = hitInfo.transform.gameObject.GetComponent<RectTransform>().sizeDelta.x;
+                curSliderValue = ((localPos.x / width) + 0.5f);
                 textTargetSeekTime.transform.localPosition = new Vector3(localPos.x, textTargetSeekTime.transform.localPosition.y, textTargetSeekTime.transform.localPosition.z);
 
                 if (!textTargetSeekTime.gameObject.activeSelf)

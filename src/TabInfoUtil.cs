@@ -77,16 +77,16 @@ public class TabInfoUtil : MonoBehaviour
                                     // The first submenu entry is a synthetic "all" item that
                                     // reuses the parent code, so choosing it loads the parent
                                     // category itself.
-                                    TabCodeInfo myinfo = new TabCodeInfo();
-                                    myinfo.name = "全部";
-                                    myinfo.code = info.code;
-                                    myinfo.template = info.template;
-                                    myinfo.copyRight = info.copyRight;
-                                    second.Add(myinfo);
+                                    TabCodeInfo allInfo = new TabCodeInfo();
+                                    allInfo.name = "全部";
+                                    allInfo.code = info.code;
+                                    allInfo.template = info.template;
+                                    allInfo.copyRight = info.copyRight;
+                                    second.Add(allInfo);
                                     // The "all" entry maps the parent code to itself as its
                                     // parent, so GetPCode on a top-level code returns that same
                                     // code.
-                                    GlobalMediaInfo.getInstance().AddPCode(myinfo.code, info.code);
+                                    GlobalMediaInfo.getInstance().AddPCode(allInfo.code, info.code);
 
                                     for (int j = 0; j < subcategoryJson.Count; j++)
                                     {
@@ -121,20 +121,20 @@ public class TabInfoUtil : MonoBehaviour
                                     JsonData sortKeys = categoryJson[i]["sortKeys"];
                                     if (sortKeys.Count > 0)
                                     {
-                                        List<SortInfo> tmpList = new List<SortInfo>();
+                                        List<SortInfo> sortList = new List<SortInfo>();
 
                                         for (int j = 0; j < sortKeys.Count; j++)
                                         {
-                                            SortInfo tempInfo = new SortInfo();
-                                            tempInfo.sortKey = (string)sortKeys[j]["key"];
-                                            tempInfo.name = (string)sortKeys[j]["name"];
+                                            SortInfo sortInfo = new SortInfo();
+                                            sortInfo.sortKey = (string)sortKeys[j]["key"];
+                                            sortInfo.name = (string)sortKeys[j]["name"];
 
-                                            tmpList.Add(tempInfo);
+                                            sortList.Add(sortInfo);
                                         }
-                                        GlobalMediaInfo.getInstance().AddSortMenu(info.code, tmpList);
+                                        GlobalMediaInfo.getInstance().AddSortMenu(info.code, sortList);
                                         // The first sort key becomes the default selection; the
-                                        // Count > 0 check keeps tmpList[0] valid.
-                                        GlobalMediaInfo.getInstance().SetSelectedSortMenu(info.code, tmpList[0].sortKey);
+                                        // Count > 0 check keeps sortList[0] valid.
+                                        GlobalMediaInfo.getInstance().SetSelectedSortMenu(info.code, sortList[0].sortKey);
                                     }
                                 }
                                 catch (Exception e)

@@ -77,32 +77,32 @@ public class UIItem : MonoBehaviour
 
         if (movieVo.isVIP)
         {
-            GameObject vipTip = gameObject.transform.Find("VideoType").gameObject;
-            vipTip.SetActive(true);
-            vipTip.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("Texture/NewMenu/VIP_poster");
+            GameObject typeLabel = gameObject.transform.Find("VideoType").gameObject;
+            typeLabel.SetActive(true);
+            typeLabel.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("Texture/NewMenu/VIP_poster");
         }
         else if (checkShowCorner())
         {
-            GameObject vipTip = gameObject.transform.Find("VideoType").gameObject;
+            GameObject typeLabel = gameObject.transform.Find("VideoType").gameObject;
 
             if (movieInfo.type == "360" || movieInfo.type == "180")
             {
-                vipTip.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("Texture/NewMenu/label_360");
-                vipTip.SetActive(true);
+                typeLabel.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("Texture/NewMenu/label_360");
+                typeLabel.SetActive(true);
             }
             else if (movieInfo.type == "3D" || movieInfo.type == "SX3D")
             {
-                vipTip.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("Texture/NewMenu/label_3D");
-                vipTip.SetActive(true);
+                typeLabel.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("Texture/NewMenu/label_3D");
+                typeLabel.SetActive(true);
             }
             else if (movieInfo.type == "live_360")
             {
-                vipTip.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("Texture/NewMenu/label_live");
-                vipTip.SetActive(true);
+                typeLabel.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("Texture/NewMenu/label_live");
+                typeLabel.SetActive(true);
             }
             else
             {
-                vipTip.SetActive(false);
+                typeLabel.SetActive(false);
             }
         }
         else
@@ -110,9 +110,9 @@ public class UIItem : MonoBehaviour
             if (movieInfo.type == "live_360")
             {
                 DateTime now = DateTime.Now;
-                GameObject vipTip = gameObject.transform.Find("VideoType").gameObject;
-                vipTip.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("Texture/NewMenu/label_live");
-                vipTip.SetActive(now >= movieInfo.startDateTime && now <= movieInfo.endDateTime);
+                GameObject typeLabel = gameObject.transform.Find("VideoType").gameObject;
+                typeLabel.GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("Texture/NewMenu/label_live");
+                typeLabel.SetActive(now >= movieInfo.startDateTime && now <= movieInfo.endDateTime);
                 if (now <= movieInfo.endDateTime)
                 {
                     // Re-checks every minute until the show has ended.
@@ -121,9 +121,9 @@ public class UIItem : MonoBehaviour
             }
             else
             {
-                GameObject vipTip = gameObject.transform.Find("VideoType").gameObject;
-                if (vipTip.activeSelf)
-                    vipTip.SetActive(false);
+                GameObject typeLabel = gameObject.transform.Find("VideoType").gameObject;
+                if (typeLabel.activeSelf)
+                    typeLabel.SetActive(false);
             }
         }
     }
@@ -181,16 +181,16 @@ public class UIItem : MonoBehaviour
         if (movieInfo.attachedChannel == SystemConfig.ZBCode && movieInfo.type == "live_360" && movieInfo.startTime != string.Empty)
         {
             DateTime now = DateTime.Now;
-            GameObject vipTip = gameObject.transform.Find("VideoType").gameObject;
+            GameObject typeLabel = gameObject.transform.Find("VideoType").gameObject;
             if (now >= movieInfo.startDateTime && now <= movieInfo.endDateTime)
             {
-                if (!vipTip.activeSelf)
-                    vipTip.SetActive(true);
+                if (!typeLabel.activeSelf)
+                    typeLabel.SetActive(true);
             }
             else
             {
-                if (vipTip.activeSelf)
-                    vipTip.SetActive(false);
+                if (typeLabel.activeSelf)
+                    typeLabel.SetActive(false);
             }
             if (now <= movieInfo.endDateTime)
             {

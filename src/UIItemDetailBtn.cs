@@ -15,7 +15,7 @@ public class UIItemDetailBtn : SelectedUtil
     // Use this for initialization
     void Start()
     {
-        // A longer gaze time than the default is needed to select this button.
+        // A shorter gaze time than the default is needed to select this button.
         selectedTime = 1.5f;
         uiMgr = GameObject.Find("UIMgr").GetComponent<SelectMovieUIMgr>();
         loadMovie = GameObject.Find("UIMgr").GetComponent<LoadMovieData>();
@@ -30,12 +30,12 @@ public class UIItemDetailBtn : SelectedUtil
 
         // The topic tab id is the current tab plus TOPIC_SEP plus the item name, so names must be
         // unique within a tab.
-        string anotherTabId = GlobalMediaInfo.getInstance().CurrentTabId + SystemConfig.TOPIC_SEP + movieinfo.name;
-        TabInfo info = GlobalMediaInfo.getInstance().GetTabInfo(anotherTabId);
+        string topicTabId = GlobalMediaInfo.getInstance().CurrentTabId + SystemConfig.TOPIC_SEP + movieinfo.name;
+        TabInfo info = GlobalMediaInfo.getInstance().GetTabInfo(topicTabId);
 
         // Topic items are preloaded on hover, only if nothing is loaded yet and a topic id exists.
         if (info.totalCount <= 0 && info.topicID.Length > 0)
-            loadMovie.StartLoadTopicData(info.topicID, anotherTabId);
+            loadMovie.StartLoadTopicData(info.topicID, topicTabId);
     }
 
     public void OutTarget()
@@ -75,10 +75,9 @@ public class UIItemDetailBtn : SelectedUtil
         }
         else
         {
-            bool mainsinfo = false;
-            mainsinfo = GameObject.Find("MainCanvas").transform.FindChild("Main").gameObject.activeSelf;
+            bool mainShown = GameObject.Find("MainCanvas").transform.FindChild("Main").gameObject.activeSelf;
             // Event parameter "code+flag", where the flag is 1 when the Main panel is active.
-            string s = string.Format("{0}+{1}", movieinfo.code, Convert.ToInt32(mainsinfo));
+            string s = string.Format("{0}+{1}", movieinfo.code, Convert.ToInt32(mainShown));
             EventReporter.reportOnRelatedEventWithParam(EventReporter.RelatedEvent.OPENMD, s);
             CurrentMovie.getInstance().CurrentMv = movieinfo;
             MediaPageLoader.loadMediaPage(true);

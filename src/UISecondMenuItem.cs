@@ -59,9 +59,9 @@ public class UISecondMenuItem : SelectedUtil
 
         // Clear the previous item's colour before recording the new index, since changeImageColor
         // uses the stored index.
-        UISecondMenuManager sortMenu = this.transform.parent.GetComponent<UISecondMenuManager>();
-        sortMenu.changeImageColor();
-        sortMenu.MenuItemIndex = menuIndex;
+        UISecondMenuManager secondMenu = this.transform.parent.GetComponent<UISecondMenuManager>();
+        secondMenu.changeImageColor();
+        secondMenu.MenuItemIndex = menuIndex;
 
         // Stores this tab as the remembered second-menu choice for its parent, so returning to the
         // parent tab reopens it.

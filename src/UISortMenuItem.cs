@@ -79,8 +79,8 @@ public class UISortMenuItem : SelectedUtil
     /// </summary>
     public override bool OnTargetPrepare()
     {
-        String sortKey = GlobalMediaInfo.getInstance().GetSelectedSortMenu(this.channelCode);
-        if (sortKey.Equals(this.sortKey))
+        String selectedKey = GlobalMediaInfo.getInstance().GetSelectedSortMenu(this.channelCode);
+        if (selectedKey.Equals(this.sortKey))
         {   
             return false;
         }

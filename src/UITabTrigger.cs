@@ -92,19 +92,19 @@ public class UITabTrigger : SelectedUtil
         String curPcode = GlobalMediaInfo.getInstance().GetPCode(GlobalMediaInfo.getInstance().CurrentTabId);
         List<TabCodeInfo> curSubMenu = GlobalMediaInfo.getInstance().GetSecondMenu(curPcode);
         List<TabCodeInfo> changingSubMenu = GlobalMediaInfo.getInstance().GetSecondMenu(tabCode);
-        RectTransform secondMenu = this.transform.parent.GetComponent<RectTransform>();
-        Vector3 tempVec = secondMenu.localPosition;
-        // The second menu shifts left by MenuPosDiff when going from a tab without sub-menus to
+        RectTransform tabPanel = this.transform.parent.GetComponent<RectTransform>();
+        Vector3 panelPos = tabPanel.localPosition;
+        // The tab panel shifts left by MenuPosDiff when going from a tab without sub-menus to
         // one with them, and back right in the reverse case; no shift when both match.
         if (null == curSubMenu && null != changingSubMenu)
         {
-            tempVec.x -= SystemConfig.MenuPosDiff;
-            secondMenu.localPosition = tempVec;
+            panelPos.x -= SystemConfig.MenuPosDiff;
+            tabPanel.localPosition = panelPos;
         }
         else if(null != curSubMenu && null == changingSubMenu)
         {
-            tempVec.x += SystemConfig.MenuPosDiff;
-            secondMenu.localPosition = tempVec;
+            panelPos.x += SystemConfig.MenuPosDiff;
+            tabPanel.localPosition = panelPos;
         }
 
         // Reported before the tab objects change so the old tab id is still current.
@@ -130,8 +130,8 @@ public class UITabTrigger : SelectedUtil
 
     public override bool OnTargetPrepare()
     {
-        String currentTabId = GlobalMediaInfo.getInstance().GetPCode(GlobalMediaInfo.getInstance().CurrentTabId);
-        if (currentTabId.Equals(this.tabCode))
+        String pcode = GlobalMediaInfo.getInstance().GetPCode(GlobalMediaInfo.getInstance().CurrentTabId);
+        if (pcode.Equals(this.tabCode))
         {
             return false;
         }

@@ -19,8 +19,8 @@ public class UriUtil
 		// whole uri is read as the query. Example: "a?x=1&y=2" with "y" gives "2".
 		string _value = string.Empty;
 		if (uri.Contains(param)) {
-			string _tem = uri.Substring (uri.IndexOf ('?') + 1);
-			string[] _arr = _tem.Split ('&');
+			string _query = uri.Substring (uri.IndexOf ('?') + 1);
+			string[] _arr = _query.Split ('&');
 			foreach (string s in _arr) {
 				if (s.Split ('=')[0] == param) {
 					_value = s.Substring (s.IndexOf ('=') + 1);
@@ -46,8 +46,8 @@ public class UriUtil
 		string _newUri = string.Empty;
 		if (uri.Contains(param)) {
 			_newUri = uri.Substring(0, uri.IndexOf ('?') + 1);
-			string _tem = uri.Substring (uri.IndexOf ('?') + 1);
-			string[] _arr = _tem.Split ('&');
+			string _query = uri.Substring (uri.IndexOf ('?') + 1);
+			string[] _arr = _query.Split ('&');
 			int _index = 0;
 			foreach (string s in _arr) {
 				// Writes '&' before each pair except the first, so the pair count and order are

@@ -19,8 +19,8 @@ public class VRAssist : MonoBehaviour {
     public void reloadVRAssist()
     {
         Debug.Log("reloadVRAssist: " + GlobalVRAssist.getInstance().AssistAlive);
-        FileInfo t = new FileInfo(Application.persistentDataPath + "/VRGUIDE_HELP.TXT");
-        if (!t.Exists)
+        FileInfo helpFile = new FileInfo(Application.persistentDataPath + "/VRGUIDE_HELP.TXT");
+        if (!helpFile.Exists)
         {
             this.guide.gameObject.SetActive(true);
             this.success.gameObject.SetActive(false);

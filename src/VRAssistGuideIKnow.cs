@@ -26,13 +26,12 @@ public class VRAssistGuideIKnow : SelectedUtil {
     public override void Todo()
     {
         this.GetReticle().fillAmount = 0;
-        FileInfo t = new FileInfo(Application.persistentDataPath + "/VRGUIDE_HELP.TXT");
-        if (!t.Exists)
+        FileInfo helpFile = new FileInfo(Application.persistentDataPath + "/VRGUIDE_HELP.TXT");
+        if (!helpFile.Exists)
         {
-            t.Create().Close();
+            helpFile.Create().Close();
         }
         this.transform.parent.parent.parent.GetComponent<VRAssist>().reloadVRAssist();
-        string param = "test";
-        EventReporter.reportOnAssistEventWithParam(EventReporter.AssistEvent.DONEGUIDE, param);
+        EventReporter.reportOnAssistEventWithParam(EventReporter.AssistEvent.DONEGUIDE, "test");
     }
 }

@@ -69,15 +69,15 @@ public class VRModeBtn : MonoBehaviour
         //reset video
         if (SceneManager.GetActiveScene().name == "2DMoviePlay")
         {
-            var tmp = GameObject.Find("VideoManager");
-            var videoScale = tmp.transform.localScale;
+            var video = GameObject.Find("VideoManager");
+            var videoScale = video.transform.localScale;
             // Divides by the same factor enterSingle multiplied by, so the video returns to its
             // size before single mode (1.3 up, then 1.3 down).
-            tmp.transform.localScale = videoScale / VRModeSwitch.videoScreenScale;
+            video.transform.localScale = videoScale / VRModeSwitch.videoScreenScale;
         } else if (SceneManager.GetActiveScene().name == "3DMoviePlay") {
-			var tmp = GameObject.Find("VideoLeft");
-            var videoScale = tmp.transform.localScale;
-            tmp.transform.localScale = videoScale / VRModeSwitch.videoScreenScale ;
+			var video = GameObject.Find("VideoLeft");
+            var videoScale = video.transform.localScale;
+            video.transform.localScale = videoScale / VRModeSwitch.videoScreenScale ;
 		}
 
         if (resetter != null)

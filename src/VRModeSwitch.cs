@@ -96,13 +96,13 @@ public class VRModeSwitch : MonoBehaviour {
 		//reset video
 		if (SceneManager.GetActiveScene().name == "2DMoviePlay")
 		{
-			var tmp = GameObject.Find("VideoManager");
-			var videoScale = tmp.transform.localScale;
-			tmp.transform.localScale = videoScale * videoScreenScale;
+			var video = GameObject.Find("VideoManager");
+			var videoScale = video.transform.localScale;
+			video.transform.localScale = videoScale * videoScreenScale;
 		} else if (SceneManager.GetActiveScene().name == "3DMoviePlay") {
-			var tmp = GameObject.Find("VideoLeft");
-			var videoScale = tmp.transform.localScale;
-			tmp.transform.localScale = videoScale * videoScreenScale ;
+			var video = GameObject.Find("VideoLeft");
+			var videoScale = video.transform.localScale;
+			video.transform.localScale = videoScale * videoScreenScale ;
 		}
 
 		uiCanvas.SetActive (false);
